@@ -1,0 +1,7 @@
+namespace _garvitia.CMSAdmin.User
+{
+    public partial class login
+    {
+        protected global::_garvitia.CMSResource.SourceCode.User.UserLogin theUserLogin;
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace _garvitia.CMSWeb.Count
+{
+    public class _default : System.Web.UI.Page
+    {
+        protected PublicNotes PublicNotes1;
+
+        protected _garvitia.CMSResource.SourceCode.Config.SEOConfig theSEOConfig = new _garvitia.CMSResource.SourceCode.Config.SEOConfig();
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            this.Page.Title = theSEOConfig.getSEOValue("Count_default", true);
+        }
+
+        protected void Page_PreInit(object sender, EventArgs e)
+        {
+            this.Page.Master.MasterPageFile = new _garvitia.CMSResource.SourceCode.Config.MasterConfig().getDefaultMaster();
+        }
+    }
+}
