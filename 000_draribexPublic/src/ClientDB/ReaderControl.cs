@@ -29,14 +29,27 @@ namespace draribex.Public.ClientDB
             get { return theDataReader; }
         }
 
-        public void loadReader()
+        public virtual void loadReader()
         {
             closeReader();
             using (System.Data.Common.DbCommand tCommand = theDBAgent.createCommand(theSQLText))
             {
-                theDataReader = theDBAgent.fillTable(tCommand, 0).CreateDataReader();
+                fill(theDBAgent.fillTable(tCommand, 0));
             }
-            theIsEmpty = !theDataReader.Read();
+            theDataReader.Read();
+        }
+
+        /// <summary>
+        /// 以读入的结果作为DataReader，尚未读行
+        /// </summary>
+        protected void fill(DataTable nDataTable)
+        {
+            if (theDataReader != null)
+            {
+                theDataReader.Close();
+            }
+            theIsEmpty = nDataTable.Rows.Count == 0;
+            theDataReader = nDataTable.CreateDataReader();
         }
 
         public bool isReaderEmpty()
@@ -44,7 +57,7 @@ namespace draribex.Public.ClientDB
             return theIsEmpty;
         }
 
-        public void closeReader()
+        public virtual void closeReader()
         {
             if (theDataReader != null)
             {

@@ -1,54 +1,32 @@
 namespace draribex.Public.ClientDB
 {
-    using System.Data;
     using System.Data.Common;
 
     /// <summary>
     /// 带参数的读取器：结果读入内存后由DataReader逐行读取
     /// </summary>
-    public class ReaderControlParameter
+    public class ReaderControlParameter : ReaderControl
     {
-        private DBAgent theDBAgent;
-        private string theSQLText = "";
         private DbCommand theCommand;
-        private IDataReader theDataReader;
-        private bool theIsEmpty = true;
-
-        public DBAgent DBAgent
-        {
-            get { return theDBAgent; }
-            set { theDBAgent = value; }
-        }
-
-        public string SQLText
-        {
-            get { return theSQLText; }
-            set { theSQLText = value; }
-        }
-
-        public IDataReader DataReader
-        {
-            get { return theDataReader; }
-        }
 
         public void initCommand()
         {
             closeReader();
-            theCommand = theDBAgent.createCommand(theSQLText);
+            theCommand = DBAgent.createCommand(SQLText);
         }
 
         public void addParameter(object nValue, string nName)
         {
-            theDBAgent.addParameter(theCommand, nValue, nName);
+            DBAgent.addParameter(theCommand, nValue, nName);
         }
 
         /// <summary>
         /// 执行并停在第一行
         /// </summary>
-        public void loadReader()
+        public override void loadReader()
         {
             loadReaderNotRead();
-            theDataReader.Read();
+            DataReader.Read();
         }
 
         /// <summary>
@@ -60,27 +38,12 @@ namespace draribex.Public.ClientDB
             {
                 initCommand();
             }
-            if (theDataReader != null)
-            {
-                theDataReader.Close();
-            }
-            DataTable tDataTable = theDBAgent.fillTable(theCommand, 0);
-            theIsEmpty = tDataTable.Rows.Count == 0;
-            theDataReader = tDataTable.CreateDataReader();
+            fill(DBAgent.fillTable(theCommand, 0));
         }
 
-        public bool isReaderEmpty()
+        public override void closeReader()
         {
-            return theIsEmpty;
-        }
-
-        public void closeReader()
-        {
-            if (theDataReader != null)
-            {
-                theDataReader.Close();
-                theDataReader = null;
-            }
+            base.closeReader();
             if (theCommand != null)
             {
                 theCommand.Dispose();
