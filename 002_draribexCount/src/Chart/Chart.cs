@@ -12,7 +12,6 @@ using System.Web.SessionState;
 using draribex.Public;
 using draribex.Public.PFW;
 using draribex.Public.ClientDB;
-using draribex.Public.Code;
 
 using draribex.Count.Module;
 
@@ -53,8 +52,8 @@ namespace draribex.Count.Chart
 					
 			if (!nCountDate.isEmpty()) 
 			{
-				// Walking starts at the last record and moves backwards, so the chart lists the
-				// newest date first.
+				// The records are loaded newest first, so walking starts at the last record, the
+				// oldest date, and moves back to the newest.
 				nCountDate.moveTo(nCountDate.count()-1);//最新的日期
 				for(int ii=0; ii<=nCountDate.count()-1;ii++)
 				{
@@ -62,10 +61,9 @@ namespace draribex.Count.Chart
 					tempPV.AppendFormat("<set value='{0}' />", nCountDate.Unit.PV.ToString("d"));
 					tempUV.AppendFormat("<set value='{0}' />", nCountDate.Unit.UV.ToString("d"));
 					tempIP.AppendFormat("<set value='{0}' />", nCountDate.Unit.IP.ToString("d"));
-					// Moving to count()-1-ii after reading position count()-1 means index
-					// count()-1 is read twice and index 0 is never read; with 3 records the order
-					// is 2, 2, 1.
-					nCountDate.moveTo(nCountDate.count()-1-ii);
+					// With 3 records the order is 2, 1, 0; the move after the last one is past
+					// the start and does nothing.
+					nCountDate.moveTo(nCountDate.count()-2-ii);
 				}
 
 			}

@@ -41,7 +41,7 @@ namespace draribex.Count.Chart
 
 			if (theDataTable.Rows.Count>=1)
 			{
-				// If the total is "0", the "其它" slice gets the value 0.
+				// If the total is "0", the "其它" remainder starts at 0.
 				if(theDataTable.Rows[0]["PV"].ToString()!="0")
 				{
 					allCount=Convert.ToInt32(theDataTable.Rows[0]["PV"]);
@@ -74,9 +74,10 @@ namespace draribex.Count.Chart
 
 					odatasets.AppendFormat(" value='{0}' />  "  
 						,theDataTable.Rows[i]["PV"].ToString());
+					showSEcount-=Convert.ToInt32(theDataTable.Rows[i]["PV"]);
 
-					// At most 9 items are shown. The tenth slot becomes "其它", and it carries the
-					// row 0 total, not what is left over.
+					// At most 9 items are shown. The tenth slot becomes "其它", which carries what
+					// the nine leave of the row 0 total.
 					if(i>=9)
 					{
 						odatasets.AppendFormat("<set label='其它' "  

@@ -32,8 +32,8 @@ namespace draribex.Count.Chart
          
          if ( ! ( myDataTable.Rows.Count < 1 ) )
          {
-            // Row 0 is the total row; its PV becomes the value of the "其它" slice. When that PV is
-            // the string "0", both stay zero.
+            // Row 0 is the total row; the "其它" slice gets what the listed pages leave of its PV.
+            // When that PV is the string "0", both stay zero.
             if ( myDataTable.Rows[0]["PV"].ToString() !="0" )
             {
               myTotal = Convert.ToInt32( myDataTable.Rows[0]["PV"]) ;
@@ -64,6 +64,7 @@ namespace draribex.Count.Chart
 
                 myTempBuilder.AppendFormat ("<set label='{0}' ",aLabel) ;
                 myTempBuilder.AppendFormat (" value='{0}' />  ",myDataTable.Rows[i]["PV"].ToString()) ;
+                myNine -= Convert.ToInt32(myDataTable.Rows[i]["PV"]) ;
 
                 //只保留前10名
                 if ( i >=9)

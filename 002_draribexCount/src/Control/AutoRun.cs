@@ -6,8 +6,6 @@ using draribex.Public.ClientDB;
 using draribex.Public.Function;
 using draribex.Public.Log;
 
-using draribex.Count.PFW;
-using draribex.Count.DateBase;
 using draribex.Count.Config;
 using draribex.Count.Module;
 using draribex.Count.Control;
@@ -152,7 +150,7 @@ namespace draribex.Count.Control
 
 		//统计昨天日期正常范围是（00点-10点30分）
         private static bool CountTotalIsRuning = false;
-        private static bool CountTotalIsAlreadyDeal = false;
+        private static Hashtable CountTotalIsAlreadyDeal = new Hashtable();
         /// <summary>
         /// Runs the daily totals at most once per hour window. The window includes both end hours:
         /// with start 0 and end 10 it can run any time from 00:00 to 10:59. Start 0 with end 0
@@ -165,9 +163,10 @@ namespace draribex.Count.Control
             {
 				#region 统计日期为昨天的站点
 
-                // CountTotalIsAlreadyDeal stops a second run inside the same window. It is set
-                // only after a run succeeds, so a failed run is tried again on the next call.
-                if (CountTotalIsRuning == false && CountTotalIsAlreadyDeal == false)
+                // CountTotalIsAlreadyDeal, keyed by wid ("" for all sites), stops a second run for
+                // the same site inside the same window. It is set only after a run succeeds, so a
+                // failed run is tried again on the next call.
+                if (CountTotalIsRuning == false && !CountTotalIsAlreadyDeal.ContainsKey(nwid))
                 {
                     try
                     {
@@ -205,7 +204,7 @@ namespace draribex.Count.Control
                             
                         }
                         nCountSite.close();
-                        CountTotalIsAlreadyDeal=true;
+                        CountTotalIsAlreadyDeal[nwid]=true;
                     }
                     catch (Exception myEx)
                     {
@@ -221,8 +220,8 @@ namespace draribex.Count.Control
             }
             else
             {
-                // Leaving the window clears the done flag, so the next window runs again.
-                CountTotalIsAlreadyDeal = false;
+                // Leaving the window clears the done flags, so the next window runs again.
+                CountTotalIsAlreadyDeal.Clear();
             }
         }
 

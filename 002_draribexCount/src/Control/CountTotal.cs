@@ -14,9 +14,9 @@ namespace draribex.Count.Control
     /// </summary>
     public class CountTotal
     {
-        ClientDB.DBAgent theDBAgent = new ClientDB.DBAgent();
+        draribex.Public.ClientDB.DBAgent theDBAgent = new draribex.Public.ClientDB.DBAgent();
 
-        public ClientDB.DBAgent DBAgent
+        public draribex.Public.ClientDB.DBAgent DBAgent
         {
             get { return theDBAgent; }
             set { theDBAgent = value; }

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using draribex.Public.PFW;
-using draribex.Public.BLL;
 
 namespace draribex.Count.Module
 {

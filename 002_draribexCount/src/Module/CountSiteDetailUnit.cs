@@ -5,7 +5,6 @@ using draribex.Public.PFW;
 using draribex.Public.ClientDB;
 using draribex.Public.Function;
 using draribex.Public.Log;
-using draribex.Count.DateBase;
 
 namespace draribex.Count.Module
 {

@@ -10,8 +10,6 @@ using draribex.Public.Function;
 using draribex.Public.Log;
 using draribex.Public.Config;
 
-using draribex.Count.PFW;
-using draribex.Count.DateBase;
 
 using draribex.Count.Config;
 
@@ -82,7 +80,7 @@ namespace draribex.Count.Module
 			StreamReader myStreamReader=null;
 			try
 			{
-				myStreamReader=new StreamReader(nCountSiteCreatFilePath+@"\CountSiteCreat.sql",Encoding.Default);
+				myStreamReader=new StreamReader((nCountSiteCreatFilePath+@"\CountSiteCreat.sql").Replace('\\',Path.DirectorySeparatorChar),Encoding.Default);
 				sqlText+= myStreamReader.ReadToEnd();
 			}
 			finally
@@ -104,14 +102,14 @@ namespace draribex.Count.Module
 
 			// Each site's script lives in a folder named after its wid, under the JS directory
 			// inside the server path.
-			string nWidJSPath = nServerMapPath+theCountConfig.getJSDirectory()+@"\"+nwid.ToString();
+			string nWidJSPath = (nServerMapPath+theCountConfig.getJSDirectory()+@"\"+nwid.ToString()).Replace('\\',Path.DirectorySeparatorChar);
 			if(!Directory.Exists(nWidJSPath)) Directory.CreateDirectory(nWidJSPath);
 
 			sqlText="";
 			myStreamReader=null;
 			try
 			{
-				myStreamReader=new StreamReader(nCountSiteCreatFilePath+@"\comgarvitia.js",Encoding.Default);
+				myStreamReader=new StreamReader((nCountSiteCreatFilePath+@"\comgarvitia.js").Replace('\\',Path.DirectorySeparatorChar),Encoding.Default);
 				sqlText+= myStreamReader.ReadToEnd();
 			}
 			finally
@@ -125,7 +123,7 @@ namespace draribex.Count.Module
 			StreamWriter myStreamWriter=null;
 			try
 			{
-				myStreamWriter=System.IO.File.CreateText(nWidJSPath+@"\comgarvitia.js");
+				myStreamWriter=System.IO.File.CreateText((nWidJSPath+@"\comgarvitia.js").Replace('\\',Path.DirectorySeparatorChar));
 				myStreamWriter.Write(sqlText);
 			}
 			finally

@@ -542,10 +542,10 @@ namespace draribex.Count.Module
                 //关闭记录集
                 myControl.closeReader () ;
                 myControl =null ;
-                MuiltTableSQLCommand myMain = new MuiltTableSQLCommand();
-                myMain.DBAgent = DBAgent;
-                myMain.UpdateCountMonthTotalCount(nDealDate,nwid);
             }
+            MuiltTableSQLCommand myMain = new MuiltTableSQLCommand();
+            myMain.DBAgent = DBAgent;
+            myMain.UpdateCountMonthTotalCount(nDealDate,nwid);
         }
         #endregion  
     }

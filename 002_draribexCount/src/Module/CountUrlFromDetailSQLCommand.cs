@@ -1,6 +1,5 @@
 using System;
 using draribex.Public.PFW;
-using draribex.Public.BLL;
 using draribex.Public.ClientDB;
 
 namespace draribex.Count.Module

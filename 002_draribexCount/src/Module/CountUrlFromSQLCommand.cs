@@ -3,7 +3,6 @@ using System;
 using draribex.Public.PFW;
 using draribex.Public.ClientDB;
 using draribex.Public.Function;
-using draribex.Count.DateBase;
 
 
 namespace draribex.Count.Module
