@@ -4,7 +4,6 @@ using draribex.Public.PFW;
 using draribex.InternetMonitor.AlertContexts;
 using draribex.Public.Log;
 using draribex.Public.ClientDB;
-using draribex.Public.ProcessOn.MessageLibrary;
 using System.Data.SqlClient;
 
 namespace draribex.InternetMonitor.ALertEntity

@@ -5,9 +5,6 @@ namespace draribex.InternetMonitor.ALertEntity
     using draribex.Public;
     using draribex.Public.PFW;
     using draribex.Public.ClientDB;
-    using draribex.Public.CommonClass;
-using draribex.InternetMonitor.SMSManager;
-using draribex.InternetMonitor.SMSManager.SMSManagerPort;
 
     /// <summary>
     /// Data access object for the alert sender table, keyed by AlertSenderTypeKey; loaded objects

@@ -2,13 +2,10 @@ namespace draribex.InternetMonitor.AlertObservers
 {
     using System;
     using draribex.Public;
-    using draribex.Public.CommonClass;
     using draribex.Public.PFW;
     using draribex.InternetMonitor.AlertContexts;
     using draribex.InternetMonitor.MonitorEntityResults;
     using draribex.InternetMonitor.ALertEntity;
-    using draribex.InternetMonitor.SMSManager;
-    using draribex.InternetMonitor.SMSManager.SMSManagerPort;
     using draribex.InternetMonitor.Config;
     using draribex.InternetMonitor.Control;
     using draribex.Public.Log;

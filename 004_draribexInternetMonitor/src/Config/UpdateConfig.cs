@@ -1,5 +1,4 @@
 using PubConfig = draribex.Public.Config;
-using sPub = draribex.Public.Util;
 using sLog = draribex.Public.Log;
 
 namespace draribex.InternetMonitor.Config

@@ -1,7 +1,6 @@
 using System;
 using draribex.Public.ClientDB;
 using draribex.Public.PFW;
-using draribex.Public.SQLCommand;
 
 namespace draribex.InternetMonitor.MonitorEntityORM
 {

@@ -1,6 +1,5 @@
 using System;
 using draribex.Public.ClientDB;
-using draribex.InternetMonitor.MonitorEntity;
 
 namespace draribex.InternetMonitor.MonitorEntityORM
 {

@@ -1,5 +1,4 @@
 using System;
-using draribex.InternetMonitor.MonitorEntity;
 
 namespace draribex.InternetMonitor.MonitorEntityORM
 {

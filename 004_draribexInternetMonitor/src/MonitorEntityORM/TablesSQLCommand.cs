@@ -1,5 +1,4 @@
 using draribex.Public.PFW;
-using draribex.Public.SQLCommand;
 using draribex.Public.ClientDB;
 using draribex.Public.Log;
 

@@ -1,6 +1,7 @@
 using System;
 using draribex.Public.ClientDB;
 using System.Data.SqlClient;
+using draribex.InternetMonitor.MonitorEntityResults;
 
 namespace draribex.InternetMonitor.MonitorEntityORM
 {

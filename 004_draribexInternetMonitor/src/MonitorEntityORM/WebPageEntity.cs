@@ -1,6 +1,5 @@
 using draribex.Public.ClientDB;
 using draribex.Public.PFW;
-using draribex.Public.SQLCommand;
 namespace draribex.InternetMonitor.MonitorEntityORM {
     /// <summary>
     /// Maps one row of the web page entity table, keyed by MonitorEntityKey.

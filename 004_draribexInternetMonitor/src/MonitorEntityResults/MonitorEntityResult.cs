@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Pa = draribex.Public.PFW;
-using draribex.Public.UserActor;
 using draribex.InternetMonitor.ALertEntity;
 using sLog = draribex.Public.Log;
 

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 
 using Pa = draribex.Public.PFW;
-using draribex.Public.UserActor;
 using draribex.InternetMonitor.ALertEntity;
 using sLog = draribex.Public.Log;
 

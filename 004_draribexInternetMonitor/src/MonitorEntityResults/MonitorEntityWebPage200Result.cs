@@ -1,5 +1,4 @@
 using Pa = draribex.Public.PFW;
-using draribex.Public.UserActor;
 using sLog = draribex.Public.Log;
 using draribex.InternetMonitor.MonitorEntityORM;
 using draribex.InternetMonitor.AlertContexts;

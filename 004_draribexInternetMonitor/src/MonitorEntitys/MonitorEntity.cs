@@ -11,7 +11,6 @@ using draribex.InternetMonitor.MonitorEntityORM;
 using draribex.InternetMonitor.MonitorGroupObject;
 
 using draribex.Public.Log;
-using draribex.Public.Tools;
 using draribex.Public.PFW;
 
 namespace draribex.InternetMonitor.MonitorEntitys

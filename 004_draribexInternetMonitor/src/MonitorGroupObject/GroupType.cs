@@ -1,6 +1,5 @@
 using draribex.Public.PFW;
 using System.Data.SqlClient;
-using draribex.Public.Common;
 using draribex.Public.ClientDB;
 namespace draribex.InternetMonitor.MonitorGroupObject
 {

@@ -4,7 +4,6 @@ using draribex.UserActor;
 using draribex.InternetMonitor.MonitorObjectUpdate;
 using draribex.InternetMonitor.Monitors;
 using draribex.InternetMonitor.Lines;
-using draribex.Public.Common.XMLString;
 using draribex.InternetMonitor.Config;
 
 namespace draribex.InternetMonitor.MonitorGroupObject

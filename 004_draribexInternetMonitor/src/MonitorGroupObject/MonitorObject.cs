@@ -6,7 +6,6 @@ using draribex.InternetMonitor.MonitorEntitys;
 using draribex.Public.Log;
 using draribex.InternetMonitor.Control;
 using System.Collections;
-using draribex.InternetMonitor.SQLCommands;
 using draribex.InternetMonitor.MonitorEntityORM;
 using draribex.InternetMonitor.ALertEntity;
 using draribex.Public.Emails;

@@ -3,9 +3,7 @@ using System.Data;
 
 using sLog = draribex.Public.Log;
 using Config = draribex.Public.Config;
-using draribex.Public.Util;
 using Pa = draribex.Public.PFW;
-using draribex.Public.UserActor;
 using draribex.InternetMonitor.ALertEntity;
 using draribex.InternetMonitor.Monitors;
 using draribex.InternetMonitor.MonitorEntitys;

@@ -1,14 +1,11 @@
 using System.Timers;
-using draribex.InternetMonitor.MonitorManages;
 using draribex.InternetMonitor.MonitorEntitys;
 using draribex.InternetMonitor.MonitorGroupObject;
-using draribex.InternetMonitor.AlertControl;
 using draribex.InternetMonitor.Monitors;
 using draribex.Public.PFW;
 using draribex.Public.Log;
 using draribex.InternetMonitor.Control;
 using draribex.InternetMonitor.Emails;
-using draribex.Public.SQLCommand;
 using draribex.InternetMonitor.Config;
 using draribex.Public.ClientDB;
 using draribex.InternetMonitor.MonitorEntityORM;

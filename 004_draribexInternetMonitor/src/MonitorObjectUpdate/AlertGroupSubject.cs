@@ -1,7 +1,6 @@
 using draribex.InternetMonitor.ALertEntity;
 using draribex.InternetMonitor.Config;
 using draribex.Public.Log;
-using draribex.Public.Tools;
 using System.Collections;
 using System.Collections.Generic;
 

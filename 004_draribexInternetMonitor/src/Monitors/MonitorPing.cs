@@ -13,7 +13,6 @@ using draribex.InternetMonitor.MonitorEntityORM;
 using draribex.InternetMonitor.MonitorGroupObject;
 
 using draribex.Public.Log;
-using draribex.Public.Tools;
 
 namespace draribex.InternetMonitor.Monitors
 {

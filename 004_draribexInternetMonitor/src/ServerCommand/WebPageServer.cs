@@ -5,11 +5,9 @@ using System.Net;
 using System.Net.Mail;
 using System.Net.Sockets;
 using draribex.Public.Emails;
-using draribex.Public.SQLCommand;
 using draribex.Public.Log;
 using draribex.Public.ClientDB;
 using draribex.InternetMonitor.Config;
-using draribex.InternetMonitor.AlertControl;
 using draribex.InternetMonitor.Control;
 using System.IO;
 

@@ -14,7 +14,6 @@ using draribex.InternetMonitor.MonitorGroupObject;
 using draribex.InternetMonitor.MonitorObjectUpdate;
 
 using draribex.Public.Log;
-using draribex.Public.Tools;
 using draribex.Public.PFW;
 using draribex.InternetMonitor;
 
