@@ -1,17 +1,19 @@
 namespace draribex.Public.Config
 {
+    using System;
     using System.Collections;
     using System.IO;
     using System.Xml;
 
     /// <summary>
     /// 键值配置文件，格式为 &lt;configuration&gt;&lt;appSettings&gt;&lt;add key="" value=""/&gt;...；
-    /// 第一次取值时读入，refreshConfig重新读入，setValue即时写回文件
+    /// 第一次取值时读入，文件改动后取值时重新读入，refreshConfig即时重新读入，setValue即时写回文件
     /// </summary>
     public class NormalConfig
     {
         private string theconfile = "";
         private Hashtable theValues;
+        private DateTime theReadTime;
         private readonly object theLock = new object();
 
         /// <summary>
@@ -34,7 +36,7 @@ namespace draribex.Public.Config
         {
             lock (theLock)
             {
-                if (theValues == null)
+                if (theValues == null || File.GetLastWriteTimeUtc(theconfile) != theReadTime)
                 {
                     refreshConfig();
                 }
@@ -74,6 +76,7 @@ namespace draribex.Public.Config
             lock (theLock)
             {
                 Hashtable tValues = new Hashtable();
+                DateTime tReadTime = File.GetLastWriteTimeUtc(theconfile);
                 XmlDocument tDocument = new XmlDocument();
                 tDocument.Load(theconfile);
                 foreach (XmlElement tAdd in tDocument.SelectNodes("/configuration/appSettings/add"))
@@ -81,6 +84,7 @@ namespace draribex.Public.Config
                     tValues[tAdd.GetAttribute("key")] = tAdd.GetAttribute("value");
                 }
                 theValues = tValues;
+                theReadTime = tReadTime;
             }
         }
 

@@ -20,18 +20,22 @@ namespace draribex.InternetMonitor.Config
             theNormalConfig.confile = ServerMapPath.getCurrentPath() + ServerMapPath.ConfigFilePath + "\\template.config";
 
             // Fragments are read only while still empty, so the first instance fixes them until
-            // the process restarts.
+            // refresh reads them again.
             if (timeout_result == "") timeout_result = getTimeoutResult();
             if (monitorobject_detail == "") monitorobject_detail = getMonitorObjectDetail();
             if (monitoralert_detail == "") monitoralert_detail = getMonitorAlertDetail();
         }
 
         /// <summary>
-        /// Reloads the file only; cached templates and fragments keep their old text.
+        /// Reloads the file, and with it the fragments and the cached templates.
         /// </summary>
         public void refresh()
         {
             theNormalConfig.refreshConfig();
+            TemplateConfigValue = new Hashtable();
+            timeout_result = getTimeoutResult();
+            monitorobject_detail = getMonitorObjectDetail();
+            monitoralert_detail = getMonitorAlertDetail();
         }
 
 
