@@ -25,12 +25,12 @@ namespace draribex.InternetMonitor.MonitorEntityORM
             aCommandParameterControl.initCommand();
 
             aCommandParameterControl.addParameter(nMonitorEntityKey, "@MonitorEntityKey");
-            // ResultType 1 is written for a run, 2 for a stop. GetDateTimeBeforeIsOnline reads 1
-            // as pause and 2 as replay, so the codes must stay in step.
+            // ResultType 2 is written for a run (resume), 1 for a stop (pause), as
+            // GetDateTimeBeforeIsOnline and EntityResultUnit read them.
             if (nIsRun)
-                aCommandParameterControl.addParameter(1, "@ResultType");
-            else
                 aCommandParameterControl.addParameter(2, "@ResultType");
+            else
+                aCommandParameterControl.addParameter(1, "@ResultType");
             aCommandParameterControl.addParameter(nServerLineKey, "@ServerLineKey");
 
             aCommandParameterControl.addParameter(System.DateTime.Now, "@creatDate");

@@ -96,7 +96,8 @@ using draribex.InternetMonitor.Lines;
                 nKeyParameters += "@GroupTypeKey" + i;
             }
 
-            ndbcommand.SQLText = " update " + this.tableName + " set activeType=@activeType ,updateStat='' where GroupTypeKey in (" + nKeyParameters + ")";
+            // "all" stands for every group type, as Main and the update queues take it.
+            ndbcommand.SQLText = " update " + this.tableName + " set activeType=@activeType ,updateStat=''" + (nGrouyTypeKey == "all" ? "" : " where GroupTypeKey in (" + nKeyParameters + ")");
             ndbcommand.initCommand();
             ndbcommand.addParameter(true, "@activeType");
             for (int i = 0; i <= nKeys.Length - 1; i++)
