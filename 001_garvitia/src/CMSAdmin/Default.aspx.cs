@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using draribex.Public.Control;
 using draribex.UserActor;
 
 using _garvitia.CMSResource.SourceCode;

@@ -17,7 +17,7 @@ namespace _garvitia.CMSAdmin.Permission
             if (theCMSConfig.getisInstall() == "0")
             {
                 //跳转到安装页面
-                nPage.Response.Redirect("/CMSAdmin/install/");
+                nPage.Response.Redirect("/CMSAdmin/Install/");
             }
             
         }

@@ -68,7 +68,7 @@ EventArgs e)
             if (theDBWebUserLogin.InitUserPasswordChangePassword(Convert.ToInt32(HiddenFieldUserID.Value), TBUserName.Text, TBUserPassword.Text) == true)
             {
                 // The script tells the user the password changed and sends them to the login page.
-                Response.Write("<script   language='javascript'>window.alert('密码修改成功，请重新登录！');window.location.href='/CMSAdmin/User/login.aspx'</script>"); 
+                Response.Write("<script   language='javascript'>window.alert('密码修改成功，请重新登录！');window.location.href='/CMSAdmin/User/Login.aspx'</script>"); 
             }
             else
             {

@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using draribex.Public.Web;
-using draribex.Public.Util;
 using draribex.FreeDomains;
 
 namespace _garvitia.CMSWeb.FreeDomain

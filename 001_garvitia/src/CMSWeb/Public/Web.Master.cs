@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using draribex.Public.Control;
 using draribex.UserActor;
 using draribex.Count.Control;
 
@@ -42,7 +41,7 @@ namespace _garvitia.CMSWeb.Public
                     nlogin += "&nbsp;<a href='/CMSMaster/Permission/MasterChange.aspx?type=tomaster'>切换回MasterAdmin</a>&nbsp;";
                 }
 
-                nlogin += "&nbsp;<a href='/CMSAdmin/'>进入管理后台</a>&nbsp;<a href='/CMSAdmin/User/logout.aspx'>注销登录</a>";
+                nlogin += "&nbsp;<a href='/CMSAdmin/'>进入管理后台</a>&nbsp;<a href='/CMSAdmin/logout.aspx'>注销登录</a>";
             }
             else
             {

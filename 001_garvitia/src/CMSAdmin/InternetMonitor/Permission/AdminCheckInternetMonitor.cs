@@ -2,7 +2,6 @@ using System.Web.UI;
 using _garvitia.CMSAdmin.Permission;
 using draribex.InternetMonitor.MonitorEntityORM;
 using draribex.InternetMonitor.MonitorGroupObject;
-using draribex.Public.ClientDB.SQL;
 using draribex.Public.ClientDB;
 
 namespace _garvitia.CMSAdmin.InternetMonitor.Permission

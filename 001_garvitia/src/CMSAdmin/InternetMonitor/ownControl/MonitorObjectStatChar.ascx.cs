@@ -180,7 +180,7 @@ namespace _garvitia.CMSAdmin.InternetMonitor.ownControl
                     theMultiView.SetActiveView(ViewTimeout);
                     //超时响应时图
                     EntityTimeoutResultReport theEntityTimeoutResultReport = (EntityTimeoutResultReport)theMonitorObject.Unit.EntityResultReport(DropDownListServerLine.SelectedValue);
-                    MonitorObjectChar theMonitorObjectChar = new MonitorObjectChar();
+                    draribex.InternetMonitor.Chars.MonitorObjectChar theMonitorObjectChar = new draribex.InternetMonitor.Chars.MonitorObjectChar();
                     LabChart.Text = InfoSoftGlobal.FusionCharts.RenderChartHTML("/CMSResource/FusionCharts/ScrollLine2D.swf"
                     , "", theMonitorObjectChar.CreatTimeoutChart(theEntityTimeoutResultReport.TimeoutReport(nDealDate)), "myFirst", "700", "400", false);
                     break;

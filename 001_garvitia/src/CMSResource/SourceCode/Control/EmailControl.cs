@@ -6,6 +6,7 @@ using draribex.FreeDomains;
 
 namespace _garvitia.CMSResource.SourceCode.Control
 {
+    using User = draribex.UserActor.User;
     /// <summary>
     /// 邮件控制器
     /// </summary>

@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using draribex.Public.Web;
-using draribex.Public.Util;
 using draribex.UserActor;
 using _garvitia.CMSResource.owncontrol;
 

@@ -1,0 +1,1 @@
+<%@ Application Inherits="_garvitia.Global" %>
