@@ -44,7 +44,7 @@ namespace _garvitia.CMSAdmin.Email
                     EmailList += "</td>";
                     EmailList += "<td>";
                     EmailList += "<a href='default.aspx?ModifyType=u&EmailAcountKey=" + theEmailAcount.Unit.EmailAcountKey.ToString() + "'>【修改】</a>" +
-                        "&nbsp;<a href='delete.aspx?EmailAcountKey=" + theEmailAcount.Unit.EmailAcountKey.ToString() + "' onclick='return DelConfirm()'>【删除】</a>";
+                        "&nbsp;<a href='Delete.aspx?EmailAcountKey=" + theEmailAcount.Unit.EmailAcountKey.ToString() + "' onclick='return DelConfirm()'>【删除】</a>";
                     EmailList += "</td>";
                     EmailList += "</tr>";
                     theEmailAcount.nextRecord();

@@ -10,10 +10,7 @@ namespace _garvitia.CMSWeb.DownLoad
     using System.Web.UI.HtmlControls;
     using _garvitia.CMSResource.SourceCode.Config;
     using draribex.InternetMonitor.Control;
-    using draribex.InternetMonitor.Function;
     using draribex.InternetMonitor.Views;
-    using draribex.InternetMonitor.Entity;
-    using draribex.InternetMonitor.Unit;
     using draribex.Public.Config;
     #endregion
 

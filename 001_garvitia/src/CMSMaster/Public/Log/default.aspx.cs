@@ -24,7 +24,7 @@ namespace _garvitia.CMSMaster.Public.Log
             {
                 // Names are inserted raw into both the href and the link text, so names containing
                 // quotes or spaces change the markup.
-                fileList += "<p><a href='read.aspx?fileName=" + f.Name + "' target='_blank'>" + f.Name + "</a></p><br>";
+                fileList += "<p><a href='Read.aspx?fileName=" + f.Name + "' target='_blank'>" + f.Name + "</a></p><br>";
             }
 
         }
