@@ -45,7 +45,7 @@ namespace _garvitia.CMSAdmin.FreeDomain
                     ListFreeDomain += theFreeDomain.Unit.DomainStatMessage;
                     ListFreeDomain += "</td>";
                     ListFreeDomain += "<td>";
-                    ListFreeDomain = this.ListFreeDomain + "<a href='/CMSWeb/FreeDomain/RegDomain.aspx?t=m&DomainName=" + theFreeDomain.Unit.DomainName + "'>修改</a> <a href='counts.aspx?DomainName=" + theFreeDomain.Unit.DomainName + "'>查看访问统计</a> <a href='DeleteDomain.aspx?DomainName=" + theFreeDomain.Unit.DomainName + "' onclick='javascript:return p_del()'>删除域名</a>";
+                    ListFreeDomain = this.ListFreeDomain + "<a href='/CMSWeb/FreeDomain/RegDomain.aspx?t=m&DomainName=" + theFreeDomain.Unit.DomainName + "'>修改</a> <a href='Counts.aspx?DomainName=" + theFreeDomain.Unit.DomainName + "'>查看访问统计</a> <a href='DeleteDomain.aspx?DomainName=" + theFreeDomain.Unit.DomainName + "' onclick='javascript:return p_del()'>删除域名</a>";
                     ListFreeDomain += "</td>";
                     ListFreeDomain += "</tr>";
                     theFreeDomain.nextRecord();

@@ -80,7 +80,7 @@ namespace _garvitia.CMSMaster.FreeDomain
 
         protected string FormatDomainStatUrl(object nvalue, object nFreeDomainKey)
         {
-            string sResult = "deal.aspx?FreeDomainKey=" + nFreeDomainKey.ToString() + "&dealType=";
+            string sResult = "Deal.aspx?FreeDomainKey=" + nFreeDomainKey.ToString() + "&dealType=";
             switch (nvalue.ToString())
             {
                 case "0":
@@ -114,7 +114,7 @@ namespace _garvitia.CMSMaster.FreeDomain
         {
             if (nvalue.ToString() == "0")
             {
-                return "deal.aspx?FreeDomainKey=" + nFreeDomainKey.ToString() + "&dealType=AuditNO";
+                return "Deal.aspx?FreeDomainKey=" + nFreeDomainKey.ToString() + "&dealType=AuditNO";
             }
             return "";
         }

@@ -10,7 +10,7 @@ namespace _garvitia.CMSWeb.FreeDomain
     {
         protected _garvitia.CMSResource.SourceCode.Config.SEOConfig theSEOConfig = new _garvitia.CMSResource.SourceCode.Config.SEOConfig();
         DBAgent theDBAgent = new DBAgent();
-        FreeDomain ShowDomainInfo = new FreeDomain();
+        draribex.FreeDomains.FreeDomain ShowDomainInfo = new draribex.FreeDomains.FreeDomain();
         public string DomainName = "";
         public string DomainTitle = "";
         public string DomainNotes = "";

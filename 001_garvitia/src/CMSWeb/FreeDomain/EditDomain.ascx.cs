@@ -216,7 +216,7 @@ namespace _garvitia.CMSWeb.FreeDomain
 
                     theDomainSQLCommand.close();
                     System.Web.HttpResponse theResponse = Response;
-                    theResponse.Redirect("/CMSWeb/FreeDomain/RegResult.aspx?DomainStat=" + DomainStat + "&DomainName=" +TBDomainName.Text+"&DomainToUrl="+TBDomainToUrl.Text);
+                    theResponse.Redirect("/CMSWeb/FreeDomain/RegResult.aspx?DomainStat=" + DomainStat + "&DomainName=" +TBDomainName.Text+"&DomainToUrl="+HttpUtility.UrlEncode(TBDomainToUrl.Text));
                 }
 
                 theDBAgent.close();

@@ -25,7 +25,7 @@ namespace _garvitia.CMSWeb.FreeDomain
         protected View ViewDetail;
         protected View ViewDefault;
         protected SEOConfig theSEOConfig = new SEOConfig();
-         public string SiteTypeString="<li><a href='/CMSWeb/FreeDomain/mark.aspx'>首页</a></li>";
+         public string SiteTypeString="<li><a href='/CMSWeb/FreeDomain/Mark.aspx'>首页</a></li>";
         public string DataList="";
         public string AccessList="";
         public string SelectSiteType="";
@@ -52,6 +52,10 @@ namespace _garvitia.CMSWeb.FreeDomain
             if (nSiteTypeKey != null && nSiteTypeKey != "" && theCFunction.isNumber(nSiteTypeKey))
             {
                 theSiteType.loadSiteTypeKey(Convert.ToInt32(nSiteTypeKey));
+            }
+            else
+            {
+                theSiteType.loadNull();
             }
 
             if (theSiteType.isEmpty() == false)
