@@ -1,4 +1,3 @@
-CREATE TABLE draribex_IPAddress (StartIP bigint NOT NULL, EndIP bigint NOT NULL, Country nvarchar(100) NOT NULL, City nvarchar(100) NOT NULL)
 INSERT INTO draribex_IPAddress (StartIP, EndIP, Country, City) VALUES (167772160, 184549375, N'局域网', N'')
 INSERT INTO draribex_IPAddress (StartIP, EndIP, Country, City) VALUES (2130706432, 2147483647, N'本机地址', N'')
 INSERT INTO draribex_IPAddress (StartIP, EndIP, Country, City) VALUES (2886729728, 2887778303, N'局域网', N'')

@@ -40,3 +40,5 @@ INSERT INTO draribex_EmailTemplate (EmailTemplateName, EmailTemplateTitle, Email
 (N'auditfreedomain', N'免费域名{FreeDomain.DomainName}已审核：{FreeDomain.DomainStat}', N'{User.UserName}，您好！免费域名{FreeDomain.DomainName}的状态：{FreeDomain.DomainStat}。'),
 (N'testemailacount', N'{Normal.WebName}测试邮件', N'这是一封测试邮件，收到即说明邮件帐号可以使用。')
 GO
+CREATE TABLE draribex_IPAddress (StartIP bigint NOT NULL, EndIP bigint NOT NULL, Country nvarchar(100) NOT NULL, City nvarchar(100) NOT NULL)
+GO
