@@ -28,23 +28,23 @@ namespace _garvitia.CMSAdmin.counts
                 {
                     CountTotal today = new CountTotal();
                     today.DBAgent = ndb;
-                    today.EveryDayDeal(CMSAdmin.counts.Permission.AdminCheckCount.getWid(this));
+                    today.EveryDayDeal(global::_garvitia.CMSAdmin.counts.Permission.AdminCheckCount.getWid(this));
 
-                    if (AutoRun.getwidPageIsRuning(CMSAdmin.counts.Permission.AdminCheckCount.getWid(this)) == false)
+                    if (AutoRun.getwidPageIsRuning(global::_garvitia.CMSAdmin.counts.Permission.AdminCheckCount.getWid(this)) == false)
                     {
                         AutoRun nAutoRun = new AutoRun();
                         nAutoRun.DBAgent = ndb;
-                        nAutoRun.CountPageWid(DateTime.Now, CMSAdmin.counts.Permission.AdminCheckCount.getWid(this));
+                        nAutoRun.CountPageWid(DateTime.Now, global::_garvitia.CMSAdmin.counts.Permission.AdminCheckCount.getWid(this));
                     }
 
                 }
                 else
                 {
-                    if (AutoRun.getwidPageIsRuning(CMSAdmin.counts.Permission.AdminCheckCount.getWid(this)) == false)
+                    if (AutoRun.getwidPageIsRuning(global::_garvitia.CMSAdmin.counts.Permission.AdminCheckCount.getWid(this)) == false)
                     {
                         AutoRun nAutoRun = new AutoRun();
                         nAutoRun.DBAgent = ndb;
-                        nAutoRun.CountPageWid(DateTime.Now, CMSAdmin.counts.Permission.AdminCheckCount.getWid(this));
+                        nAutoRun.CountPageWid(DateTime.Now, global::_garvitia.CMSAdmin.counts.Permission.AdminCheckCount.getWid(this));
                     }
 
                 }

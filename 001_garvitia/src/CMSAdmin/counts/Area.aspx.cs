@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using InfoSoftGlobal;
 
-using draribex.Public.Web.Post;
 using draribex.Public.Areas;
 using draribex.Count.Chart;
 using draribex.Count.Module;

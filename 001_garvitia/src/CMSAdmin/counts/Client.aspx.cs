@@ -9,10 +9,8 @@ namespace _garvitia.CMSAdmin.counts
     using System.Xml;
     using System.Data.OleDb;
 
-    using draribex.Count.Collection;
     using draribex.Count.Module;
     using draribex.Public.ClientDB;
-    using draribex.Count.Module.Table;
     using draribex.Public.PFW;
     using System.Transactions;
     using _garvitia.CMSAdmin.counts.Permission;

@@ -5,7 +5,6 @@ namespace _garvitia.admins.counts
     using InfoSoftGlobal;
 
     using draribex.Count.Module;
-    using draribex.Count.Collection;
     using draribex.Count.Chart;
     using _garvitia.CMSAdmin.counts.Permission;
     using draribex.Public.ClientDB;

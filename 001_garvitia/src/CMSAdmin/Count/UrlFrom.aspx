@@ -1,0 +1,10 @@
+<%@ Page Language="C#" Inherits="_garvitia.CMSAdmin.counts.UrlFrom" MasterPageFile="~/CMSAdmin/Count/count.Master" %>
+<%@ Register Src="~/owncontrol/SelectDate.ascx" TagName="SelectDate" TagPrefix="uc" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderCount" runat="server">
+    <uc:SelectDate ID="theSelectDate" runat="server" />
+    <table>
+        <tr><th>来源网站</th><th>PV</th><th>PV比例</th><th>UV</th><th>UV比例</th><th>IP</th><th>IP比例</th><th>人均页数</th></tr>
+        <asp:Label ID="LabHtml" runat="server" />
+    </table>
+    <asp:Label ID="LabChart" runat="server" />
+</asp:Content>
