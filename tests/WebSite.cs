@@ -41,6 +41,7 @@ namespace Enterprise.Tests
                 File.WriteAllText(Path.Combine(Root, "captcha.aspx"), "<%@ Page Language=\"C#\" %><%= Session[\"ValidateCodeCheck\"] %>");
                 setConfig(@"CMSResource\Config\CMS.config", "systememailsmtp", "127.0.0.1:" + Mail.Port);
                 setConfig(@"CMSResource\Config\CMS.config", "website", "127.0.0.1:" + tPort);
+                Configure();
                 execute("garvitia", "DROP DATABASE IF EXISTS " + Database + "; CREATE DATABASE " + Database + " CHARACTER SET utf8mb4");
 
                 ProcessStartInfo tStart = new ProcessStartInfo("bash", Path.Combine(Top, "scripts", "start"));
@@ -119,7 +120,12 @@ namespace Enterprise.Tests
             }
         }
 
-        private void setConfig(string nFile, string nKey, string nValue)
+        /// <summary>A subclass's own settings, written into the copy before the site starts.</summary>
+        protected virtual void Configure()
+        {
+        }
+
+        protected void setConfig(string nFile, string nKey, string nValue)
         {
             draribex.Public.Config.NormalConfig tConfig = new draribex.Public.Config.NormalConfig();
             tConfig.confile = Path.Combine(Root, nFile);
@@ -182,7 +188,12 @@ namespace Enterprise.Tests
     /// <summary>A site installed through its installer's InstallAjax.aspx, with the admin admin/admin-pw.</summary>
     public class InstalledSite : WebSite
     {
-        public InstalledSite() : base("")
+        public InstalledSite() : this("")
+        {
+        }
+
+        /// <param name="nDatabase">Name suffix of the site's database (see WebSite).</param>
+        protected InstalledSite(string nDatabase) : base(nDatabase)
         {
             // The answer is "1" once the installer has run (see InstallTests).
             string tAnswer = new Browser(this).Get("/CMSAdmin/Install/InstallAjax.aspx?" + InstallQuery(TestDatabase.Password));
@@ -234,7 +245,7 @@ namespace Enterprise.Tests
             {
                 string tType = attribute(tInput.Value, "type");
                 string tName = attribute(tInput.Value, "name");
-                if (tName != null && (tType == "hidden" || tType == "text" || tType == "password" || tType == "checkbox" && tInput.Value.Contains("checked")))
+                if (tName != null && (tType == "hidden" || tType == "text" || tType == "password" || (tType == "checkbox" || tType == "radio") && tInput.Value.Contains("checked")))
                 {
                     tValues[tName] = attribute(tInput.Value, "value") ?? (tType == "checkbox" ? "on" : "");
                 }
