@@ -18,7 +18,7 @@ namespace _garvitia.CMSAdmin.InternetMonitor
         protected RequiredFieldValidator RequiredFieldValidatorGroupName;
         protected TextBox TBWebUrlServer;
         protected RequiredFieldValidator RequiredFieldValidatorWebUrlServer;
-        protected CMSAdmin.Email.SelectEmailAcount theSelectEmailAcount;
+        protected global::_garvitia.CMSAdmin.Email.SelectEmailAcount theSelectEmailAcount;
         protected CustomValidator CustomValidatorServer;
         protected Button ButtonSave;
 
@@ -31,17 +31,17 @@ namespace _garvitia.CMSAdmin.InternetMonitor
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            InternetMonitor.Permission.AdminCheckInternetMonitor.Check(this);
+            global::_garvitia.CMSAdmin.InternetMonitor.Permission.AdminCheckInternetMonitor.Check(this);
             theDBAgent = CMSResource.SourceCode.WebConection.getDBAgent();
 
             if (!this.Page.IsPostBack)
             {
                 theMonitorGroupSQLCommand.DBAgent = theDBAgent;
-                theMonitorGroupSQLCommand.InsertDefaultEmailAcount(CMSAdmin.Permission.AdminCheck.getLoginUserID(this));
+                theMonitorGroupSQLCommand.InsertDefaultEmailAcount(global::_garvitia.CMSAdmin.Permission.AdminCheck.getLoginUserID(this));
                 theMonitorGroupSQLCommand.close();
 
                 theSelectEmailAcount.theDBAgent = theDBAgent;
-                theSelectEmailAcount.UserID = CMSAdmin.Permission.AdminCheck.getLoginUserID(this);
+                theSelectEmailAcount.UserID = global::_garvitia.CMSAdmin.Permission.AdminCheck.getLoginUserID(this);
 
             }
             theDBAgent.close();
@@ -60,7 +60,7 @@ namespace _garvitia.CMSAdmin.InternetMonitor
                 InternetMonitorConfig theInternetMonitorConfig = new InternetMonitorConfig();
                 MonitorGroupSQLCommand theMonitorGroupSQLCommand = new MonitorGroupSQLCommand();
                 theMonitorGroupSQLCommand.DBAgent = theDBAgent;
-                int MonitorGroupKey = theMonitorGroupSQLCommand.insertMonitorGroup(TBGroupName.Text, CMSAdmin.Permission.AdminCheck.getLoginUserID(this)
+                int MonitorGroupKey = theMonitorGroupSQLCommand.insertMonitorGroup(TBGroupName.Text, global::_garvitia.CMSAdmin.Permission.AdminCheck.getLoginUserID(this)
                     , theInternetMonitorConfig.getDefaultGroupTypeKey(), true, "", theInternetMonitorConfig.getDefaultServerLine());
                 theMonitorGroupSQLCommand.close();
 

@@ -6,11 +6,9 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using _garvitia.CMSResource.SourceCode;
-using _ellanexJSClass;
 using draribex.Public.ClientDB;
 using _garvitia.CMSAdmin.Permission;
 #region 新增引用
-using draribex.InternetMonitor.MonitorSource;
 using draribex.InternetMonitor.ALertEntity;
 using draribex.InternetMonitor.MonitorEntityORM;
 using draribex.InternetMonitor.MonitorGroupObject;

@@ -19,14 +19,14 @@ namespace _garvitia.CMSAdmin.InternetMonitor
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            InternetMonitor.Permission.AdminCheckInternetMonitor.Check(this);
+            global::_garvitia.CMSAdmin.InternetMonitor.Permission.AdminCheckInternetMonitor.Check(this);
             theDBAgent = CMSResource.SourceCode.WebConection.getDBAgent();
             theMonitorGroup.DBAgent = theDBAgent;
-            theMonitorGroup.loadUserID(CMSAdmin.Permission.AdminCheck.getLoginUserID(this));
+            theMonitorGroup.loadUserID(global::_garvitia.CMSAdmin.Permission.AdminCheck.getLoginUserID(this));
             theMonitorGroupList.MonitorGroup = theMonitorGroup;
 
             theNewAllMonitorAlert.theDBAgent = theDBAgent;
-            theNewAllMonitorAlert.UserID = CMSAdmin.Permission.AdminCheck.getLoginUserID(this);
+            theNewAllMonitorAlert.UserID = global::_garvitia.CMSAdmin.Permission.AdminCheck.getLoginUserID(this);
 
             theDBAgent.close();
         }

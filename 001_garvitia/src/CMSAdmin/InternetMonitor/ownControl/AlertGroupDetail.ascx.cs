@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Collections;
 
 using draribex.Public.ClientDB;
-using draribex.CMSAdmin.Function;
 using draribex.Public.Function;
 
 using draribex.InternetMonitor.ALertEntity;
@@ -17,7 +16,6 @@ using draribex.InternetMonitor.MonitorGroupObject;
 using draribex.InternetMonitor.Config;
 
 using draribex.Public.Emails;
-using draribex.CMSAdmin.OperationEventLog.LogClass;
 
 namespace _garvitia.CMSAdmin.InternetMonitor.ownControl
 {

@@ -3,17 +3,12 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using draribex.FreeDomains.VirtualDomains;
 using draribex.InternetMonitor.MonitorGroupObject;
 using draribex.InternetMonitor.ServerCommand;
 using draribex.InternetMonitor.MonitorEntityORM;
 using draribex.InternetMonitor.Filter;
 using draribex.InternetMonitor.Reports;
-using draribex.InternetMonitor.MonitorAlertEmailGroupORM;
-using draribex.InternetMonitor.Email;
-using draribex.InternetMonitor.MonitorAlertGroupORM;
 using draribex.Public.Log;
-using draribex.Count.ClientCount;
 
 using draribex.Public.PFW;
 

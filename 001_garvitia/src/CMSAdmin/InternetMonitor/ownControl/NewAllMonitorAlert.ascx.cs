@@ -12,11 +12,7 @@ namespace _garvitia.CMSAdmin.InternetMonitor.ownControl
     using draribex.Public.Function;
     using _garvitia.CMSResource.SourceCode.Config;
     using System.Xml.Serialization;
-    using draribex.InternetMonitor.Object;
-    using draribex.Count.Function;
     using draribex.InternetMonitor.Views;
-    using draribex.InternetMonitor.Entity;
-    using draribex.InternetMonitor.Unit;
     #endregion
 
     public partial class NewAllMonitorAlert : System.Web.UI.UserControl
