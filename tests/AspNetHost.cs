@@ -34,6 +34,7 @@ namespace Enterprise.Tests
             string tBase = AppDomain.CurrentDomain.BaseDirectory;
             string tRoot = Path.Combine(Path.GetTempPath(), "garvitia-host-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(tRoot, "bin"));
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => Directory.Delete(tRoot, true);
             foreach (string tFile in Directory.GetFiles(tBase))
             {
                 File.Copy(tFile, Path.Combine(tRoot, "bin", Path.GetFileName(tFile)));

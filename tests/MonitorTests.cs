@@ -81,6 +81,8 @@ namespace Enterprise.Tests
             }
             theSocket?.Stop();
             theWeb?.Close();
+            Directory.SetCurrentDirectory(Path.GetTempPath());
+            Directory.Delete(theFolder, true);
         }
 
         private void Set(string nFile, string nKey, string nValue)
