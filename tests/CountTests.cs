@@ -50,10 +50,10 @@ namespace Enterprise.Tests
         /// </summary>
         private void RecordVisits(string nWid)
         {
-            Report("pagein", nWid, "1001", "IE^6.0^zh-cn^Windows XP^1024*768^http://www.example.com/index.html^http://www.baidu.com/s?wd=%C4%E3%BA%C3", "1", "1", "127.0.0.1");
+            Report("pagein", nWid, "1001", "IE^6.0^zh-cn^Windows XP^1024*768^http://www.example.com/index.html^https://www.baidu.com/s?wd=%C4%E3%BA%C3", "1", "1", "127.0.0.1");
             Report("pagein", nWid, "1001", "IE^6.0^zh-cn^Windows XP^1024*768^http://www.example.com/news.html^http://www.example.com/index.html", "0", "2", "127.0.0.1");
             Report("pagein", nWid, "1002", "Firefox^3.0^en-us^Linux^1280*1024^http://www.example.com/index.html", "1", "1", "192.168.1.20");
-            Report("pagein", nWid, "1003", "Firefox^3.5^zh-cn^Windows XP^1024*768^http://www.example.com/about.html^http://www.google.com/search?q=%E4%BD%A0%E5%A5%BD&ie=utf-8", "0", "1", "10.0.0.5");
+            Report("pagein", nWid, "1003", "Firefox^3.5^zh-cn^Windows XP^1024*768^https://www.example.com/about.html^http://www.google.com/search?q=%E4%BD%A0%E5%A5%BD&ie=utf-8", "0", "1", "10.0.0.5");
             Report("pagein", nWid, "1004", "IE^6.0^zh-cn", "1", "1", "127.0.0.1");
             Report("pageout", nWid, "1001", null, null, "1", "127.0.0.1");
         }
@@ -310,7 +310,7 @@ namespace Enterprise.Tests
             CountUrlFromDetail tFromDetail = new CountUrlFromDetail();
             tFromDetail.DBAgent = tAgent;
             tFromDetail.loadDate(tDay, tWid);
-            Assert.Equal("1/1/1", Figures(tFromDetail.getDateXML(), "http://www.baidu.com/s?wd=%C4%E3%BA%C3"));
+            Assert.Equal("1/1/1", Figures(tFromDetail.getDateXML(), "https://www.baidu.com/s?wd=%C4%E3%BA%C3"));
 
             CountUrlComeDetail tCome = new CountUrlComeDetail();
             tCome.DBAgent = tAgent;

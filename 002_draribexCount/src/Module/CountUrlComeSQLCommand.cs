@@ -21,7 +21,7 @@ namespace draribex.Count.Module
 			nurlCome = nurlCome.Trim();
 			if (nurlCome != "")	//如果网站过来的地址不为空时，取得网站地址。
 			{
-				nurlCome = nurlCome.ToLower().Replace("http://","");
+				nurlCome = nurlCome.ToLower().Replace("http://","").Replace("https://","");
 				if ( nurlCome.IndexOf("/")>=0 )
 				{
 					nurlCome = nurlCome.Substring(0 ,nurlCome.IndexOf("/"));

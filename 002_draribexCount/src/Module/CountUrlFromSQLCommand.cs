@@ -36,8 +36,8 @@ namespace draribex.Count.Module
 			nurlFrom=nurlFrom.Trim();
 			if(nurlFrom !="")
 			{
-				//先去掉http://然后取域名，后去掉后边的路径部分，也就是说只要到域名层  再加上http://  
-				nurlFrom=nurlFrom.ToLower().Replace("http://","");
+				//先去掉http://或https://然后取域名，后去掉后边的路径部分，也就是说只要到域名层  再加上http://  
+				nurlFrom=nurlFrom.ToLower().Replace("http://","").Replace("https://","");
 				if(nurlFrom.IndexOf("/")>=0)
 				{
 					nurlFrom = nurlFrom.Substring(0,nurlFrom.IndexOf("/"));
