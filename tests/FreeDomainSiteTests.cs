@@ -1,9 +1,10 @@
 using System;
+using System.Net;
 using Xunit;
 
 namespace Enterprise.Tests
 {
-    /// <summary>J18-J22: the free sub-domain pages, served, on an installed site.</summary>
+    /// <summary>J18-J23: the free sub-domain pages, served, on an installed site.</summary>
     [Collection("site")]
     public class FreeDomainSiteTests
     {
@@ -206,6 +207,36 @@ namespace Enterprise.Tests
             tBrowser.Post("ButtonSave", "TBDomainTitle", "改过的标题", "TBValidateCode", tBrowser.Captcha());
             Assert.Contains("RegResult.aspx", tBrowser.Url);
             Assert.Equal("改过的标题", Domain("DomainTitle", "j21a"));
+        }
+
+        /// <summary>A visit to nName.freesite.example/about.html: the answer's status and where it sends the visitor.</summary>
+        private string Visit(string nName)
+        {
+            HttpWebRequest tRequest = (HttpWebRequest)WebRequest.Create(theSite.Url + "/about.html");
+            tRequest.Host = nName + ".freesite.example";
+            tRequest.AllowAutoRedirect = false;
+            using (HttpWebResponse tResponse = (HttpWebResponse)tRequest.GetResponse())
+            {
+                return (int)tResponse.StatusCode + " " + tResponse.Headers["Location"];
+            }
+        }
+
+        [Fact]
+        public void AVisitToAnOpenSubDomainIsForwardedToItsTargetAndCounted()
+        {
+            Whitelist("http://j23.example/");
+            Browser tUser = User("fd_sam");
+            Register(tUser, "j23open", "http://j23.example/home?a=1");
+            Register(tUser, "j23wait", "http://wait23.example/");
+
+            Assert.Equal("302 http://j23.example/home?a=1", Visit("J23Open"));
+            Assert.Equal(1, Domain("DomainAccess", "j23open"));
+            Assert.Equal(1, theSite.Scalar("select Counts from draribex_FreeDomain_DomainCount where CountDate=curdate() and FreeDomainKey=" + Domain("FreeDomainKey", "j23open")));
+            Assert.Contains(DateTime.Now.ToString("yyyy/M/d") + "</td><td>1</td>", tUser.Get("/CMSAdmin/FreeDomain/Counts.aspx?DomainName=j23open"));
+
+            Assert.StartsWith("302 /CMSAdmin/message.aspx?m=", Visit("j23wait"));
+            Assert.Equal(0, Domain("DomainAccess", "j23wait"));
+            Assert.Equal(0L, Convert.ToInt64(theSite.Scalar("select count(*) from draribex_FreeDomain_DomainCount where FreeDomainKey=" + Domain("FreeDomainKey", "j23wait"))));
         }
 
         [Fact]

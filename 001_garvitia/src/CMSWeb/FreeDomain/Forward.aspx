@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="_garvitia.CMSWeb.FreeDomain.Forward" %>
