@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Text;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -217,7 +218,7 @@ namespace Enterprise.Tests
             tRequest.AllowAutoRedirect = false;
             using (HttpWebResponse tResponse = (HttpWebResponse)tRequest.GetResponse())
             {
-                return (int)tResponse.StatusCode + " " + tResponse.Headers["Location"];
+                return (int)tResponse.StatusCode + " " + Encoding.UTF8.GetString(Encoding.GetEncoding("ISO-8859-1").GetBytes(tResponse.Headers["Location"]));
             }
         }
 
@@ -234,7 +235,11 @@ namespace Enterprise.Tests
             Assert.Equal(1, theSite.Scalar("select Counts from draribex_FreeDomain_DomainCount where CountDate=curdate() and FreeDomainKey=" + Domain("FreeDomainKey", "j23open")));
             Assert.Contains(DateTime.Now.ToString("yyyy/M/d") + "</td><td>1</td>", tUser.Get("/CMSAdmin/FreeDomain/Counts.aspx?DomainName=j23open"));
 
-            Assert.StartsWith("302 /CMSAdmin/message.aspx?m=", Visit("j23wait"));
+            string tNotFound = Visit("j23wait");
+            Assert.StartsWith("302 " + theSite.Url + "/CMSAdmin/message.aspx?m=", tNotFound);
+            Browser tVisitor = new Browser(theSite);
+            Assert.Equal(200, tVisitor.Status(tNotFound.Substring(4)));
+            Assert.Contains("找不到免费域名", tVisitor.Get(tNotFound.Substring(4)));
             Assert.Equal(0, Domain("DomainAccess", "j23wait"));
             Assert.Equal(0L, Convert.ToInt64(theSite.Scalar("select count(*) from draribex_FreeDomain_DomainCount where FreeDomainKey=" + Domain("FreeDomainKey", "j23wait"))));
         }

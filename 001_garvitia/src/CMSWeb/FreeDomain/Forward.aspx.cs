@@ -21,7 +21,8 @@ namespace _garvitia.CMSWeb.FreeDomain
             {
                 ForwardDomain.close();
                 theDBAgent.close();
-                Response.Redirect("/CMSAdmin/message.aspx?m=找不到免费域名&t=b", true);
+                //转向网站自己的地址，子域名下的任何路径都会回到本页
+                Response.Redirect("http://" + new _garvitia.CMSResource.SourceCode.Config.CMSConfig().getWebSite() + "/CMSAdmin/message.aspx?m=找不到免费域名&t=b", true);
             }
             ForwardDomain.RecordCount();
             string theDomainToUrl = ForwardDomain.Unit.DomainToUrl;
