@@ -1,6 +1,5 @@
 using System;
 using System.Net;
-using System.Text;
 using Xunit;
 
 namespace Enterprise.Tests
@@ -218,7 +217,7 @@ namespace Enterprise.Tests
             tRequest.AllowAutoRedirect = false;
             using (HttpWebResponse tResponse = (HttpWebResponse)tRequest.GetResponse())
             {
-                return (int)tResponse.StatusCode + " " + Encoding.UTF8.GetString(Encoding.GetEncoding("ISO-8859-1").GetBytes(tResponse.Headers["Location"]));
+                return (int)tResponse.StatusCode + " " + Browser.Location(tResponse);
             }
         }
 

@@ -336,8 +336,7 @@ namespace Enterprise.Tests
                     tResponse.GetResponseStream().CopyTo(tBody);
                     if ((int)tResponse.StatusCode / 100 == 3)
                     {
-                        // Mono sends the address as UTF-8 bytes; browsers read them so.
-                        string tLocation = Encoding.UTF8.GetString(Encoding.GetEncoding("ISO-8859-1").GetBytes(tResponse.Headers["Location"]));
+                        string tLocation = Location(tResponse);
                         Redirects.Add(tLocation);
                         nUrl = new Uri(nUrl, tLocation);
                         nData = null;
@@ -350,6 +349,12 @@ namespace Enterprise.Tests
                     return Html;
                 }
             }
+        }
+
+        /// <summary>Where a redirect sends the browser: Mono sends the address as UTF-8 bytes; browsers read them so.</summary>
+        internal static string Location(HttpWebResponse nResponse)
+        {
+            return Encoding.UTF8.GetString(Encoding.GetEncoding("ISO-8859-1").GetBytes(nResponse.Headers["Location"]));
         }
 
         private static string name(string nForm, string nID)
