@@ -53,10 +53,10 @@ namespace _garvitia.CMSAdmin.Install
         {
            if (this.Page.IsValid)
             {
-                this.data="DBServer="+this.TBServer.Text+"&DBName="+this.TBDBName.Text+"&DBUser="+this.TBDBUser.Text+
-                    "&DBPassword="+this.TBDBPassword.Text+"&AdminUser="+this.TextBoxAdminUserName.Text+
-                    "&AdminPasword="+this.TextBoxAdminPassword.Text+"&AddIP="+this.CheckBoxIP.Checked.ToString().ToLower();
-                this.pageUrl = "success.aspx?user=" + this.TextBoxAdminUserName.Text + "&password=" + this.TextBoxAdminPassword.Text;
+                this.data="DBServer="+Uri.EscapeDataString(this.TBServer.Text)+"&DBName="+Uri.EscapeDataString(this.TBDBName.Text)+"&DBUser="+Uri.EscapeDataString(this.TBDBUser.Text)+
+                    "&DBPassword="+Uri.EscapeDataString(this.TBDBPassword.Text)+"&AdminUser="+Uri.EscapeDataString(this.TextBoxAdminUserName.Text)+
+                    "&AdminPasword="+Uri.EscapeDataString(this.TextBoxAdminPassword.Text)+"&AddIP="+this.CheckBoxIP.Checked.ToString().ToLower();
+                this.pageUrl = "success.aspx?user=" + Uri.EscapeDataString(this.TextBoxAdminUserName.Text) + "&password=" + Uri.EscapeDataString(this.TextBoxAdminPassword.Text);
                 this.bodyrun = "ajaxSubmit();";
                 this.ajaxrun = "<div id=\"main\" style=\"text-align:center;width:100%\">安装中，请稍候(需要30分钟左右)...<br/><br/><img src=\"/CMSAdmin/images/wait.gif\"/></div>";
                 this.ButtonInstall.Enabled = false;
