@@ -234,7 +234,7 @@ namespace _garvitia.CMSAdmin.InternetMonitor.ownControl
                                 if (theMonitorObject.Unit.MonitorAlert.Unit.isDefault)
                                 {
                                     DropDownListMonitorAlert.Items.Add(new ListItem(theMonitorObject.Unit.MonitorAlert.Unit.MonitorAlertName, "default"));
-                                    DropDownListMonitorAlert.Items[0].Selected = true;
+                                    DropDownListMonitorAlert.Items[DropDownListMonitorAlert.Items.Count - 1].Selected = true;
                                 }
                                 else
                                 {
@@ -328,7 +328,7 @@ namespace _garvitia.CMSAdmin.InternetMonitor.ownControl
                 theMonitorObject.Unit.MonitorAlert.GoToDefaultMonitorAlert();
                 ReferenceKey = theMonitorObject.Unit.MonitorAlert.Unit.MonitorAlertKey;
             }
-            else
+            else if (DropDownListMonitorAlert.SelectedValue != "")
             {
                 ReferenceKey = Convert.ToInt32(DropDownListMonitorAlert.SelectedValue);
             }
