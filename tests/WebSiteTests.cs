@@ -161,6 +161,8 @@ namespace Enterprise.Tests
             string tLink = Regex.Match(theSite.Mail.Receive("rita@example.com"), @"http://\S+").Value;
             Assert.Contains("取回密码失败", tBrowser.Get(tLink + "x"));
             tBrowser.Get(tLink);
+            tBrowser.Post("Button1", "TBUserName", "rita", "TBUserPassword", "pw-rita2", "TBUserPassword1", "pw-rita3", "TBValidateCode", "1234");
+            Assert.DoesNotContain("密码修改成功", tBrowser.Html);
             tBrowser.Post("Button1", "TBUserName", "rita", "TBUserPassword", "pw-rita2", "TBUserPassword1", "pw-rita2", "TBValidateCode", "1234");
             Assert.Contains("密码修改成功，请重新登录！", tBrowser.Html);
             tBrowser.LogIn("rita", "pw-rita2");

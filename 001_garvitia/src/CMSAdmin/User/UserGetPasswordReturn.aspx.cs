@@ -59,8 +59,18 @@ EventArgs e)
 
         protected void Button1_Click(object sender, EventArgs e)
         {
+            if (!IsValid)
+            {
+                return;
+            }
             theDBAgent = WebConection.getDBAgent();
             theDBWebUserLogin.DBAgent = theDBAgent;
+            if (Request["Code"] == null || theDBWebUserLogin.InitUserPasswordIsValid(Convert.ToInt32(HiddenFieldUserID.Value), Request["Code"]) != true)
+            {
+                LabError.Text = "修改密码有误";
+                theDBAgent.close();
+                return;
+            }
 
 
             // The user name is passed along with the ID, so the password changes only when the
