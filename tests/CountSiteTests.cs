@@ -267,6 +267,10 @@ namespace Enterprise.Tests
             Assert.Contains("window.alert('删除完毕！')", tUser.Html);
             Assert.Equal(0, Number("select count(*) from draribex_Count_Browser where wid='" + tWid + "'"));
             Assert.Equal(1, Number("select count(*) from draribex_Count_Date where wid='" + tWid + "'"));
+            // Only the total box filled in.
+            tUser.Post("ButtonTotal", "TextBoxDetail", "", "TextBoxTotal", "365");
+            Assert.Contains("window.alert('删除完毕！')", tUser.Html);
+            Assert.Equal("402", theSite.Scalar("select group_concat(cid) from " + tTable).ToString());
 
             tUser.Post("ButtonClear");
             Assert.Contains("window.alert('数据清零完毕！')", tUser.Html);

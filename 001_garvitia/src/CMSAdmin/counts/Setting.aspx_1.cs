@@ -59,7 +59,7 @@ namespace _garvitia.CMSAdmin.counts
                 draribex.Count.Module.MuiltTableSQLCommand theSqlcommand = new draribex.Count.Module.MuiltTableSQLCommand();
                 theSqlcommand.DBAgent = this.theDBAgent;
                 theSqlcommand.deleTotalData(Convert.ToInt32(this.TextBoxTotal.Text), _garvitia.CMSAdmin.counts.Permission.AdminCheckCount.getWid(this));
-                delDetail(Convert.ToInt32(this.TextBoxDetail.Text));
+                delDetail(Convert.ToInt32(this.TextBoxTotal.Text));
                 this.theDBAgent.close();
                 this.theWebFormFunction.ShowMeaages(this.Page, "删除完毕！");
             }
