@@ -72,9 +72,13 @@ namespace _garvitia.CMSAdmin.counts
                     if(dt.Rows[nLoop]["field"].ToString()=="直接输入" || dt.Rows[nLoop]["field"].ToString()=="合计")
                     {
                      Lab += dt.Rows[nLoop]["field"].ToString();
-                }else
+                }else if(dt.Rows[nLoop]["field"].ToString().StartsWith("http://", StringComparison.OrdinalIgnoreCase) || dt.Rows[nLoop]["field"].ToString().StartsWith("https://", StringComparison.OrdinalIgnoreCase))
                     {
             Lab += "<a  target='_blank' href='" + HttpUtility.HtmlAttributeEncode(dt.Rows[nLoop]["field"].ToString()) + "'>" + HttpUtility.HtmlEncode(dt.Rows[nLoop]["field"].ToString()) + "</a>";}
+                    else
+                    {
+                     Lab += HttpUtility.HtmlEncode(dt.Rows[nLoop]["field"].ToString());
+                    }
                     Lab += "</td>";
                     Lab += "<td>";
                     Lab += dt.Rows[nLoop]["PV"].ToString();
