@@ -58,6 +58,7 @@ namespace _garvitia.CMSAdmin.counts
                 // the user goes straight to main.aspx.
                 if (theCountConfig.IsServerAutoCount() || theCountConfig.IsGlobalAutoCount())
                 {
+                    theDBAgent.close();
                     Response.Redirect("main.aspx");
                 }
                 else
@@ -76,6 +77,7 @@ namespace _garvitia.CMSAdmin.counts
                         }
                         else
                         {
+                            theDBAgent.close();
                             Response.Redirect("main.aspx");
                         }
                     }
@@ -113,12 +115,13 @@ namespace _garvitia.CMSAdmin.counts
                             }
                             else
                             {
+                                theDBAgent.close();
                                 Response.Redirect("main.aspx?ajax=false");
                             }
                         }
                     }
                 }
-                // The agent is closed only when Page_Load did not redirect first.
+                // Paths that redirect close the agent before leaving; the rest close it here.
                 theDBAgent.close();
             }
         }
