@@ -32,13 +32,13 @@ namespace _garvitia.CMSMaster.InternetMonitor
                     MonitorGroupListString += "<tr height='30'>";
 
                     MonitorGroupListString += "<td>&nbsp;" + (i + 1).ToString() + "</td>";
-                    MonitorGroupListString += "<td>&nbsp;" + theMonitorGroup.Unit.GroupName + "</td>";
-                    MonitorGroupListString += "<td>&nbsp;" + theMonitorGroup.Unit.GroupType.Unit.grouyTypeName + "</td>";
+                    MonitorGroupListString += "<td>&nbsp;" + Server.HtmlEncode(theMonitorGroup.Unit.GroupName) + "</td>";
+                    MonitorGroupListString += "<td>&nbsp;" + Server.HtmlEncode(theMonitorGroup.Unit.GroupType.Unit.grouyTypeName) + "</td>";
                     MonitorGroupListString += "<td>&nbsp;" + theMonitorGroup.Unit.isRunMessage + "</td>";
                     MonitorGroupListString += "<td>&nbsp;" + theMonitorGroup.Unit.activeTypeMeaages + "</td>";
                     MonitorGroupListString += "<td>&nbsp;" + theMonitorGroup.Unit.creatDate.ToString() + "</td>";
                     MonitorGroupListString += "<td>&nbsp;" +
-                      "<a href='/CMSMaster/Permission/MasterChange.aspx?type=touser&userName=" + theMonitorGroup.Unit.User.Unit.UserName + "&userID=" + theMonitorGroup.Unit.User.Unit.UserID + "'>" + theMonitorGroup.Unit.User.Unit.UserName + "</a>" +
+                      "<a href='/CMSMaster/Permission/MasterChange.aspx?type=touser&userName=" + Server.HtmlEncode(Server.UrlEncode(theMonitorGroup.Unit.User.Unit.UserName)) + "&userID=" + theMonitorGroup.Unit.User.Unit.UserID + "'>" + Server.HtmlEncode(theMonitorGroup.Unit.User.Unit.UserName) + "</a>" +
                      "</td>";
 
                     MonitorGroupListString += "</tr>";
