@@ -11,16 +11,20 @@ namespace _garvitia.CMSMaster.Permission
     public class CMSMasterCheck
     {
         /// <summary>
-        /// A static field is shared by all requests, so ChangeToUser and ReturnToMasterAdmin act on
-        /// whichever login object Check set up last.
+        /// Check keeps the login object of each request in HttpContext.Items, where ChangeToUser
+        /// and ReturnToMasterAdmin find it.
         /// </summary>
-        private static DBWebUserLogin theDBWebUserLogin;
+        private static DBWebUserLogin CurrentLogin()
+        {
+            return (DBWebUserLogin)System.Web.HttpContext.Current.Items["CMSMasterCheck.DBWebUserLogin"];
+        }
         public static void Check(System.Web.UI.Page nPage)
         {
            
             //判断管理用户是否登录
             _garvitia.CMSAdmin.Permission.AdminCheck.Check(nPage);
-            theDBWebUserLogin = new DBWebUserLogin(nPage);
+            DBWebUserLogin theDBWebUserLogin = new DBWebUserLogin(nPage);
+            System.Web.HttpContext.Current.Items["CMSMasterCheck.DBWebUserLogin"] = theDBWebUserLogin;
             theDBWebUserLogin.DBAgent = _garvitia.CMSResource.SourceCode.WebConection.getDBAgent();
             // Users without the master power are sent to the site root, and the connection is
             // closed first.
@@ -33,13 +37,13 @@ namespace _garvitia.CMSMaster.Permission
         }
         public static void ChangeToUser(string nName,int nID)
         {
-            // Needs Check to have run first, or else the field is null.
-            theDBWebUserLogin.SetMasterAdminChangeUser(nName,nID);
+            // Needs Check to have run first in this request, or else the login object is null.
+            CurrentLogin().SetMasterAdminChangeUser(nName,nID);
 
         }
         public static void ReturnToMasterAdmin()
         {
-            theDBWebUserLogin.ReturnUserToMasterAdmin();
+            CurrentLogin().ReturnUserToMasterAdmin();
         }
     }
 }
