@@ -14,14 +14,14 @@ namespace _garvitia.CMSResource.SourceCode.Control
     {
 
         /// <summary>
-        /// Configuration, the template store and the template manager are static, so every instance
-        /// shares them and each constructor reloads and replaces them for all instances.
+        /// Configuration is static and shared by every instance; the template store and the template
+        /// manager belong to each instance, and each constructor loads its own.
         /// </summary>
         static CMSConfig theCMSConfig = new CMSConfig(); //实例化配置文件
 
         #region 邮件内容模板
-        static EmailTemplate theEmailTemplate = new EmailTemplate();
-        static EmailTemplateManager theEmailTemplateManager;
+        EmailTemplate theEmailTemplate = new EmailTemplate();
+        EmailTemplateManager theEmailTemplateManager;
         EveryEmailTemplate PublicEveryEmailTemplate;
         #endregion
 
