@@ -215,6 +215,7 @@ namespace _garvitia.CMSWeb.FreeDomain
                     }
 
                     theDomainSQLCommand.close();
+                    theDBAgent.close();
                     System.Web.HttpResponse theResponse = Response;
                     theResponse.Redirect("/CMSWeb/FreeDomain/RegResult.aspx?DomainStat=" + DomainStat + "&DomainName=" +TBDomainName.Text+"&DomainToUrl="+HttpUtility.UrlEncode(TBDomainToUrl.Text));
                 }
