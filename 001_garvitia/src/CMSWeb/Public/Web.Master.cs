@@ -33,7 +33,7 @@ namespace _garvitia.CMSWeb.Public
             DBWebUserLogin nuserlogin = new DBWebUserLogin(this.Page);
             if (nuserlogin.IsLogined() == true)
             {
-                nlogin = "用户名：" + nuserlogin.getLoginUserName();
+                nlogin = "用户名：" + HttpUtility.HtmlEncode(nuserlogin.getLoginUserName());
 
                 //如果masteradmin 用户登录 显然切换登录用户
                 if (nuserlogin.isMasterAdminLogin() == true)
