@@ -26,9 +26,21 @@ namespace _garvitia.admin.counts
             }
             else
             {
-                Response.Redirect(draribex.Public.Web.SQLFilter.Filter1Common(Request.QueryString["page"]) + "?ajax=false");
+                string nPage = draribex.Public.Web.SQLFilter.Filter1Common(Request.QueryString["page"]);
+                Response.Redirect((IsLocalUrl(nPage) ? nPage : "main.aspx") + "?ajax=false");
             }
 
+        }
+
+        /// <summary>
+        /// 只转向本站的相对地址
+        /// </summary>
+        private static bool IsLocalUrl(string nUrl)
+        {
+            if (string.IsNullOrEmpty(nUrl)) return false;
+            string theUrl = nUrl.Trim().Replace('\\', '/');
+            if (theUrl.StartsWith("//")) return false;
+            return Uri.IsWellFormedUriString(theUrl, UriKind.Relative);
         }
 
         protected void TimerDay_Tick(object sender, EventArgs e)
@@ -47,7 +59,8 @@ namespace _garvitia.admin.counts
             }
             finally
             {
-                Response.Redirect(draribex.Public.Web.SQLFilter.Filter1Common(Request.QueryString["page"]) + "?ajax=true");
+                string nPage = draribex.Public.Web.SQLFilter.Filter1Common(Request.QueryString["page"]);
+                Response.Redirect((IsLocalUrl(nPage) ? nPage : "main.aspx") + "?ajax=true");
             }
         }
 
