@@ -30,6 +30,8 @@ namespace _garvitia.Count
 
             PageInCount thePage = new PageInCount();
             thePage.DBAgent = WebConection.getDBAgent();
+            try
+            {
             // Query values are passed on without filtering; a missing value reaches PageInData as
             // null.
             Response.Write(thePage.PageInData(Request.QueryString["op"], Request.QueryString["wid"], Request.QueryString["cid"], Request.QueryString["info"], Request.QueryString["new"], Request.QueryString["currentPageID"], this.getIp()));
@@ -47,7 +49,11 @@ namespace _garvitia.Count
                 // ends included; with hours 2 and 4 it runs from 02:00 up to 04:59.
                 theAutoRun.CountTotalWid(theCountConfig.getPageinManuCountTotalStarTime(), theCountConfig.getPageinManuCountTotalEndTime(), Request.QueryString["wid"]);
             }
-            thePage.DBAgent.close();
+            }
+            finally
+            {
+                thePage.DBAgent.close();
+            }
         }
 
         /// <summary>
