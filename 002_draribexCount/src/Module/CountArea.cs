@@ -124,7 +124,7 @@ namespace draribex.Count.Module {
                 IpTotal += nCountArea.Unit.PV;
                 UvTotal += nCountArea.Unit.UV;
                 PVTotal += nCountArea.Unit.IP;
-                averagePageTotal += nCountArea.Unit.averagePage;
+                averagePageTotal = (averagePageTotal * count() + nCountArea.Unit.averagePage) / (count() + 1);
     	    } 
             xmlSB.Append("<data field='合计' PV='" + IpTotal + "' PVper='100%' UV='" + UvTotal + "' UVper='100%' IP='" + PVTotal + "' IPper='100%' averagePage='" + averagePageTotal.ToString("0.00") + "'/>");
 
@@ -312,8 +312,8 @@ namespace draribex.Count.Module {
                     }
         /// <summary>
         /// Each column is read only if isCanLoad allows it. The grouped queries select just
-        /// country, PV, UV and IP, so the other fields keep their defaults. A database null in a
-        /// loaded column fails on the direct cast.
+        /// country, PV, UV and IP, so the other fields keep their defaults. A database null in PV,
+        /// UV or IP loads as 0; in any other loaded column it fails on the direct cast.
         /// </summary>
         public sealed override void load() {
             if (isRowCanLoad()) {
@@ -334,11 +334,11 @@ namespace draribex.Count.Module {
                 if (isCanLoad("areaType")){
                     theareaType = (int)DataRow["areaType"];}
                 if (isCanLoad("PV")){
-                    thePV = (int)DataRow["PV"];}
+                    thePV = DataRow["PV"] == DBNull.Value ? 0 : (int)DataRow["PV"];}
                 if (isCanLoad("UV")){
-                    theUV = (int)DataRow["UV"];}
+                    theUV = DataRow["UV"] == DBNull.Value ? 0 : (int)DataRow["UV"];}
                 if (isCanLoad("IP")){
-                    theIP = (int)DataRow["IP"];}
+                    theIP = DataRow["IP"] == DBNull.Value ? 0 : (int)DataRow["IP"];}
             }
         }
         public sealed override void insert() {
