@@ -102,7 +102,7 @@ namespace draribex.Count.Module
                     // An empty UrlCome gets a fixed label. Other values go inside CDATA so
                     // characters like < and & pass through unescaped.
                     if (Unit.UrlCome == "") field.Append("<field>直接输入</field>");
-                    else field.Append("<field><![CDATA[" + Unit.UrlCome + "]]></field>");
+                    else field.Append("<field><![CDATA[" + Unit.UrlCome.Replace("]]>", "]]]]><![CDATA[>") + "]]></field>");
                     PV.Append("<PV>" + Unit.PV.ToString() + "</PV>");
                     // The zero check avoids dividing by zero. PV 3 of 8 gives 37.50%.
                     if(PV_sum!=0) PVper.Append("<PVper>" + ((double)Unit.PV * 100 / PV_sum).ToString("0.00") + "%</PVper>");
