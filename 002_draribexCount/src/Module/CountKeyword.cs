@@ -252,8 +252,8 @@ namespace draribex.Count.Module
 					StringBuilder urlFrom = new StringBuilder();
 					StringBuilder PV = new StringBuilder();
 					StringBuilder per = new StringBuilder();
-					// The keyword goes in without CDATA, unlike the URL fields.
-					field.Append(@"<field>" + this.Unit.keywords + @"</field>");
+					// The keyword goes in as escaped text, unlike the URL fields, which use CDATA.
+					field.Append(@"<field>" + System.Security.SecurityElement.Escape(this.Unit.keywords) + @"</field>");
 					SEUrl.Append(@"<SEUrl><![CDATA[" + this.Unit.SEUrl + @"]]></SEUrl>");
 					urlFrom.Append(@"<urlFrom><![CDATA[" + this.Unit.urlFrom + @"]]></urlFrom>");
 					PV.Append(@"<PV>" + this.Unit.PV.ToString() + @"</PV>");
