@@ -42,6 +42,7 @@ namespace draribex.Count.Module
         {
             // The primary key is the pair cid and pagein, joined by "+".
             this.PKey = "cid+pagein";
+            this.c_widtableNameKey = this.thec_widtableNameKey;
             // The single-row unit is created through the newObject override, so Unit can always
             // cast it to CountSiteDetailUnit.
             this.singleData = this.newObject();
