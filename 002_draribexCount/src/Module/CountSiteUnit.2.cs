@@ -467,8 +467,8 @@ namespace draribex.Count.Module
               if ( YesterdayCountDate.Unit.PV !=0 || theTodayCountDate.Unit.PV!=0 )       
               {
                  //预估今日
-                 int myTotalTimeOfDay = Convert.ToInt32((DateTime.Now - 
-                             new DateTime(DateTime.Now.Year,DateTime.Now.Month,DateTime.Now.Day,0,0,0)).TotalMinutes ) ;
+                 int myTotalTimeOfDay = Math.Max(1, Convert.ToInt32((DateTime.Now - 
+                             new DateTime(DateTime.Now.Year,DateTime.Now.Month,DateTime.Now.Day,0,0,0)).TotalMinutes ) ) ;
                  // Example: at 06:00 with 300 PV, elapsed is 360 minutes and remaining is 1080, so
                  // the guess is 300 + 300/360*1080 = 1200.
                  int myOutOfTime = Convert.ToInt32((new DateTime(DateTime.Now.Year,DateTime.Now.Month,DateTime.Now.Day,23,59,59) 
