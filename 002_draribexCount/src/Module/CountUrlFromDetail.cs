@@ -119,9 +119,9 @@ namespace draribex.Count.Module
                      else
                      {
                         // The URL is wrapped in CDATA because it may contain characters that are
-                        // not allowed in XML text; a URL containing "]]>" would still end the
-                        // section early.
-                        temp11.Append ("<field><![CDATA["+ Unit.UrlFrom+"]]></field>");
+                        // not allowed in XML text; any "]]>" in the URL is split across two
+                        // sections so it cannot end the section early.
+                        temp11.Append ("<field><![CDATA["+ Unit.UrlFrom.Replace ("]]>", "]]]]><![CDATA[>")+"]]></field>");
                      }
 
                      temp1.Append ("<PV>"+Unit.PV.ToString ()+"</PV>");
