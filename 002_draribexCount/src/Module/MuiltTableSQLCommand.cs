@@ -39,13 +39,14 @@ namespace draribex.Count.Module
 
             string sql;
             sql = "update draribex_Count_Site " ;
-            // If no daily rows match, SUM yields NULL, and adding NULL in SQL makes the stored
-            // total NULL.
+            // If no daily rows match, SUM yields NULL, so the update only runs when the range has
+            // daily rows for the site.
             sql += " set totalPV=totalPV+(select sum(PV) from draribex_Count_Date where  wid=@wid and countDate between " + beginDateTime + " and " + endDateTime + ") ,";
             sql += " totalUV=totalUV+(select sum(UV) from draribex_Count_Date where wid=@wid and countDate between " + beginDateTime + " and " + endDateTime + ") ,";
             sql += " totalIP=totalIP+(select sum(IP) from draribex_Count_Date where wid=@wid and countDate between " + beginDateTime + " and " + endDateTime + ")  ";
             
             sql += "where wid=@wid";
+            sql += " and exists (select wid from draribex_Count_Date where wid=@wid and countDate between " + beginDateTime + " and " + endDateTime + ")";
             CommandParameterControl theCommon = new CommandParameterControl();
             theCommon.DBAgent = base.DBAgent;
             theCommon.SQLText = sql;
