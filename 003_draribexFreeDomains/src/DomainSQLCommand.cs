@@ -264,6 +264,7 @@ namespace draribex.FreeDomains
 			theReaderControl.loadReader();
 			theCount[0] = theReaderControl.DataReader[0].ToString();
 			theCount[1] = theReaderControl.DataReader[1].ToString();
+			theReaderControl.closeReader(); //关闭
 			return theCount;
 		}
 
