@@ -100,8 +100,9 @@ namespace draribex.InternetMonitor.ALertEntity
         // 删除报警规则记录
         public override Boolean removeRecord()
         {
-            // Unit.AlertAccount is cached on the unit after its first read, so the rows removed
-            // here belong to whichever alert first loaded it.
+            // Unit.AlertAccount is cached on the unit after its first read, so it is cleared
+            // here to load the rows of the current alert.
+            Unit.AlertAccount = null;
             Unit.AlertAccount.removeAllRecord();
             Unit.AlertAccount.save();
             return base.removeRecord();
