@@ -51,21 +51,24 @@ namespace draribex.InternetMonitor.Config
             string keyname = nalertType + "_" + nresultType + "_" + ncontextType + "_" + nTorC;
 
             string strvalue = "";
-            if (TemplateConfigValue.ContainsKey(keyname))
+            lock (TemplateConfigValue.SyncRoot)
             {
-                strvalue = TemplateConfigValue[keyname].ToString();
-            }
-            else
-            {
-                strvalue = theNormalConfig.getValue(keyname);
+                if (TemplateConfigValue.ContainsKey(keyname))
+                {
+                    strvalue = TemplateConfigValue[keyname].ToString();
+                }
+                else
+                {
+                    strvalue = theNormalConfig.getValue(keyname);
 
-                strvalue = strvalue.Replace("${timeout_result}", timeout_result);
-                strvalue = strvalue.Replace("${monitorobject_detail}", monitorobject_detail);
-                strvalue = strvalue.Replace("${monitoralert_detail}", monitoralert_detail);
+                    strvalue = strvalue.Replace("${timeout_result}", timeout_result);
+                    strvalue = strvalue.Replace("${monitorobject_detail}", monitorobject_detail);
+                    strvalue = strvalue.Replace("${monitoralert_detail}", monitoralert_detail);
 
-                // The expanded text is cached on first use. Hashtable.Add throws if two threads
-                // add the same key at once.
-                TemplateConfigValue.Add(keyname, strvalue);
+                    // The expanded text is cached on first use. Lookup and add run under the
+                    // table's lock.
+                    TemplateConfigValue.Add(keyname, strvalue);
+                }
             }
 
             return strvalue;
