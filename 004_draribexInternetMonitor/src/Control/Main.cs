@@ -63,7 +63,7 @@ namespace draribex.InternetMonitor.Control
 			Boolean isexit=!theDBAgent.IsConnect();
 			
 			// When the database is unreachable no thread is started, so every worker field stays
-			// null and pause, rePlay, ExecuteAllBreak, NotRun and stop would then fail on them.
+			// null and pause, rePlay, ExecuteAllBreak, NotRun and stop skip them.
 			if (!isexit)
 			{
 				MonitorServerLine.setServerLineKey(theSystemConfig.getline());
@@ -338,6 +338,7 @@ namespace draribex.InternetMonitor.Control
 				}
 			}
 
+			if (theAlertGropuUpdateThread == null) return;
 			theMonitorGroupUpdateThread.Pause = true;
 			theAlertGropuUpdateThread.Pause = true;
 			theUpdateConfigThread.Pause = true;
@@ -366,6 +367,7 @@ namespace draribex.InternetMonitor.Control
 					}
 				}
 			}
+			if (theAlertGropuUpdateThread == null) return;
 			theMonitorSQLUpdateThread.Pause = false;
 			theSysLogSaveThread.Pause = false;
 			theSendMailThread.Pause = false;
@@ -401,6 +403,7 @@ namespace draribex.InternetMonitor.Control
 				}
 			}
 
+			if (theAlertGropuUpdateThread == null) return;
 			//监控相关组更新缓冲
 			AlertLog.setWarn(null, "暂停-监控组更新缓存");
 			theMonitorGroupUpdateThread.ExecuteAllBreak(theSystemConfig.getExecuteAllBreakSleep(), theSystemConfig.getExecuteAllBreakMaxMinuite());
@@ -444,6 +447,7 @@ namespace draribex.InternetMonitor.Control
 					}
 				}
 			}
+			if (theAlertGropuUpdateThread == null) return;
 			theMonitorSQLUpdateThread.isrun = false;
 			theSysLogSaveThread.isrun = false;
 			theSendMailThread.isrun = false;
