@@ -20,14 +20,14 @@ namespace draribex.InternetMonitor.Filter
             bool result = true;
             draribex.Public.ClientDB.ReaderControlParameter reader = new draribex.Public.ClientDB.ReaderControlParameter();
             reader.DBAgent = this.DBAgent;
-            // Only the SQL Server type sets a query; for the Access type SQLText is left unset
-            // before the command is built.
+            // Each database type sets its own query before the command is built.
             switch (this.DBAgent.DBType.ToString())
             {
                 case "draribex.Public.ClientDB.MSSQLDBType":
                     reader.SQLText = @"SELECT ServerAddress FROM " + this.tableName + @"  WHERE (CHARINDEX(RTRIM(ServerAddress), @Server) > 0)";
                     break;
                 case "draribex.Public.ClientDB.AccessDBType":
+                    reader.SQLText = @"SELECT ServerAddress FROM " + this.tableName + @"  WHERE (InStr(@Server, RTrim(ServerAddress)) > 0)";
                     break;
             }
             reader.initCommand();
