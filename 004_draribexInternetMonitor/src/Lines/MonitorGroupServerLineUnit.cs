@@ -32,7 +32,7 @@ namespace draribex.InternetMonitor.Lines
         public string ServerLineKey
         {
             get { return theServerLineKey.Trim(); }
-            set { theServerLineKey = value.Trim(); }
+            set { theServerLineKey = value.Trim(); theServerLine = null; }
         }
         public override void initPriKey()
         {
@@ -50,6 +50,7 @@ namespace draribex.InternetMonitor.Lines
             if (this.isCanLoad("ServerLineKey"))
             {
                 theServerLineKey = Convert.ToString(DataRow["ServerLineKey"]).Trim();
+                theServerLine = null;
             }
 
         }
