@@ -47,7 +47,7 @@ namespace draribex.InternetMonitor.MonitorEntitys
         {
             MonitorEntityTimeoutResult theMonitorEntityTimeoutResult = NewMonitorEntityTimeoutResult();
             // Starts as success and only turns false on the error rules below. An exception is
-            // logged and the partial result is still returned.
+            // logged, marks the check as failed, and the partial result is still returned.
             theMonitorEntityTimeoutResult.isSuccess = true;
             double pingtimeout;
             try
@@ -91,6 +91,7 @@ namespace draribex.InternetMonitor.MonitorEntitys
             catch (Exception erro)
             {
                 AlertLog.setError(erro, "");
+                theMonitorEntityTimeoutResult.isSuccess = false;
             }
             return theMonitorEntityTimeoutResult;
         }          
