@@ -54,10 +54,12 @@ namespace draribex.InternetMonitor.MonitorGroupObject
         }
 
         MonitorGroup theMonitorGroupServerLine;
+        string theMonitorGroupServerLineKey;
         public MonitorGroup getMonitorGroupServerLine(String  nServerLineKey)
         {
-            if (theMonitorGroupServerLine == null)
+            if (theMonitorGroupServerLine == null || theMonitorGroupServerLineKey != nServerLineKey)
             {
+                theMonitorGroupServerLineKey = nServerLineKey;
                 theMonitorGroupServerLine = new MonitorGroup();
                 theMonitorGroupServerLine.DBAgent = this.DBAgent;
                 theMonitorGroupServerLine.loadGrouyTypeKeyServerLineKey(thegrouyTypeKey,nServerLineKey);
