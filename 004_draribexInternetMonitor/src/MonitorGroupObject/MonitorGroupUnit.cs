@@ -235,6 +235,7 @@ namespace draribex.InternetMonitor.MonitorGroupObject
             {
                 for (int i = 0; i <= this.MonitorObject.count()-1; i++)
                 {
+                    theMonitorGroupServerLine = null;
                     this.MonitorObject.UpdateIsRun(theisRun,this.MonitorGroupServerLine);
                     this.MonitorObject.nextRecord();
                 }
