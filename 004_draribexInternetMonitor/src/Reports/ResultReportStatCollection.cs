@@ -139,7 +139,7 @@ namespace draribex.InternetMonitor.Reports
                         break;
                     }
                 }
-                else
+                else if (((ResultReportStat)ResultReportStats[count]).GetMinute <= nMinute)
                 {
                     Result = ((ResultReportStat)ResultReportStats[count]).StatMessage;
                     ResultReportStatLastCount = count;
