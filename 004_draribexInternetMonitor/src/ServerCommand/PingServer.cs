@@ -51,7 +51,7 @@ namespace draribex.InternetMonitor.ServerCommand
                     thetimeout = reply.RoundtripTime;
                     theIP = reply.Address.ToString();
                     theBuffer = reply.Buffer.Length;
-                    theTTL = reply.Options.Ttl;
+                    theTTL = reply.Options != null ? reply.Options.Ttl : 0;
                     thevalueMessage = "ok";
                     if (thetimeout < 1)
                     {
