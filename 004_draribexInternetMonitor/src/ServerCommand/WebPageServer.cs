@@ -66,12 +66,13 @@ namespace draribex.InternetMonitor.ServerCommand
                     {
                         contextstring = "";
                         int i = 0;
+                        int c;
                         contextsteam = new StreamReader(myfristResponse.GetResponseStream(), Encoding.GetEncoding(nEncoding));
                         // The read stops after nMaxReturnCount + 1 characters; with 10 it keeps
                         // 11, so longer pages never equal a shorter expected text.
-                        while (contextsteam.Peek() >= 0)
+                        while ((c = contextsteam.Read()) >= 0)
                         {
-                            contextstring = contextstring + (Char)contextsteam.Read();
+                            contextstring = contextstring + (Char)c;
                             i++;
                             if (i > nMaxReturnCount)
                             {
@@ -116,6 +117,19 @@ namespace draribex.InternetMonitor.ServerCommand
                 // Covers timeouts, failed name lookups and the exceptions GetResponse throws for
                 // error status codes.
                 thevalueMessage = err2.Message;
+                WebException webErr = err2 as WebException;
+                if (webErr != null && webErr.Response != null)
+                {
+                    webErr.Response.Close();
+                }
+                if (myfristResponse != null)
+                {
+                    myfristResponse.Close();
+                }
+                if (myfristRequest != null)
+                {
+                    myfristRequest.Abort();
+                }
             }
             finally
             {
