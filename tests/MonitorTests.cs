@@ -520,6 +520,12 @@ namespace Enterprise.Tests
             theMain.rePlay();
             Until(() => Results("PingResult", tPing) >= tPaused + 2, "results after rePlay");
 
+            // After the full break that low disk space calls, rePlay starts the checks again for good.
+            theMain.ExecuteAllBreak();
+            theMain.rePlay();
+            int tResumed = Results("PingResult", tPing);
+            Until(() => Results("PingResult", tPing) >= tResumed + 3, "results after a full break and rePlay");
+
             theMain.stop();
             theMain = null;
             Assert.Empty(MonitorSQLUpdate.SQLQueue);

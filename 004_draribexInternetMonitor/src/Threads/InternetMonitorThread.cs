@@ -44,7 +44,7 @@ namespace draribex.InternetMonitor.Threads
         public bool Pause
         {
             get { return thePause; }
-            set { thePause = value; }
+            set { thePause = value; if (!value) theIsExecuteAllBreak = false; }
         }
         private bool theIsExecuteAllBreak = false;
         /// <summary>
