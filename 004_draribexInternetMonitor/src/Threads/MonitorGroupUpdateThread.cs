@@ -59,14 +59,17 @@ namespace draribex.InternetMonitor.Threads
                                         {
                                             AlertLog.setDebug(null, "更新监控组-监控组添加：" + MonitorGroupUpdate.Unit.GetRunLog());
                                             // 返回该数据对应的主键
-                                            GroupMonitor groupMonitor = MonitorGroupUpdate.Unit.MonitorGroup.Unit.GroupMonitor;
-                                            // New commands take their interval from the invoker,
-                                            // not from the group data.
-                                            groupMonitor.threadSleep = MonitorCommandInvoker.threadsleep;
-                                            MonitorGroupUpdate.Unit.MonitorGroup.close();
+                                            if (MonitorGroupUpdate.Unit.MonitorGroup != null)
+                                            {
+                                                GroupMonitor groupMonitor = MonitorGroupUpdate.Unit.MonitorGroup.Unit.GroupMonitor;
+                                                // New commands take their interval from the invoker,
+                                                // not from the group data.
+                                                groupMonitor.threadSleep = MonitorCommandInvoker.threadsleep;
+                                                MonitorGroupUpdate.Unit.MonitorGroup.close();
 
-                                            MonitorGroupCommand MonitorGroupCommand = new MonitorGroupCommand(groupMonitor);
-                                            MonitorCommandInvoker.addMonitorCommand(groupMonitor.getMobitorGroupKey().ToString(), MonitorGroupCommand);
+                                                MonitorGroupCommand MonitorGroupCommand = new MonitorGroupCommand(groupMonitor);
+                                                MonitorCommandInvoker.addMonitorCommand(groupMonitor.getMobitorGroupKey().ToString(), MonitorGroupCommand);
+                                            }
                                         }
                                         else if (MonitorGroupUpdate.Unit.updateStat == "del")
                                         {
