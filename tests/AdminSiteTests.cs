@@ -127,6 +127,12 @@ namespace Enterprise.Tests
             tBrowser.LogIn("admin", TestDatabase.AdminPassword);
             tBrowser.Get("/CMSMaster/");
             Assert.Contains("欢迎进入超级管理后台", tBrowser.Html);
+
+            // The admin logs out and another user signs in in the same browser.
+            tBrowser.Get("/CMSAdmin/logout.aspx");
+            tBrowser.LogIn("sasha", "pw-sasha1");
+            tBrowser.Get("/CMSMaster/");
+            Assert.Equal(new[] { "/" }, tBrowser.Redirects);
         }
 
         [Fact]

@@ -37,6 +37,8 @@ namespace draribex.UserActor {
 	private ActorConfig theActorConfig = new ActorConfig();
 
 	private Hashtable ApplicationSession = new Hashtable();
+	// 权限检查缓存在Session中的名称，退出时清除
+	private static Hashtable PowerSessionNames = Hashtable.Synchronized(new Hashtable());
 
     private DBAgent theDBAgent = new DBAgent();
     public DBAgent DBAgent {
@@ -188,6 +190,10 @@ namespace draribex.UserActor {
 		}
 
 		ApplicationSession.Clear();
+
+		foreach (object key in new ArrayList(PowerSessionNames.Keys)) {
+			thePage.Session.Remove((string)key);
+		}
 
 	}
 
@@ -413,6 +419,7 @@ namespace draribex.UserActor {
 
 	public bool UserHavePower(string nSessionName, string nUserPowerName) {
 		bool retb = false;
+		PowerSessionNames[nSessionName] = nSessionName;
 		if (thePage.Session[nSessionName] == null) {
 			UserPower up = new UserPower();
 			up.DBAgent = theDBAgent;
