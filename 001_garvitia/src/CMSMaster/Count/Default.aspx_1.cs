@@ -27,13 +27,13 @@ namespace _garvitia.CMSMaster.Count
                 {
                     html += "<tr>";
                     html += "<td height=25>";
-                    html += theSite.Unit.siteName;
+                    html += Server.HtmlEncode(theSite.Unit.siteName);
                     html += "</td>";
                     html += "<td height=25>";
                     html += theSite.Unit.startData.ToString("d");
                     html += "</td>";
                     html += "<td height=25>";
-                    html += "<a href='/CMSMaster/Permission/MasterChange.aspx?type=touser&userName=" + theSite.Unit.User.Unit.UserName + "&userID=" + theSite.Unit.User.Unit.UserID + "'>" + theSite.Unit.User.Unit.UserName + "</a>";
+                    html += "<a href='/CMSMaster/Permission/MasterChange.aspx?type=touser&userName=" + Server.HtmlEncode(Server.UrlEncode(theSite.Unit.User.Unit.UserName)) + "&userID=" + theSite.Unit.User.Unit.UserID + "'>" + Server.HtmlEncode(theSite.Unit.User.Unit.UserName) + "</a>";
                     html += "</td>";
                     html += "</tr>";
                     theSite.nextRecord();
