@@ -107,7 +107,7 @@ namespace draribex.Count.Module
 					}
 					else
 					{
-						tempStringBuilder1.Append("<field><![CDATA["+Unit.UrlCome+"]]></field>");
+						tempStringBuilder1.Append("<field><![CDATA["+Unit.UrlCome.Replace("]]>", "]]]]><![CDATA[>")+"]]></field>");
 					}
 					
 					tempStringBuilderCount.Append("<PV>"+Unit.PV.ToString()+"</PV>");

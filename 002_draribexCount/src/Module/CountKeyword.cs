@@ -128,7 +128,7 @@ namespace draribex.Count.Module
 					// leaving hits from sources outside the three engines.
 					otherInt = System.Convert.ToInt32(row[1]);
 					dataXML.Append(@"<data>");
-					field.Append(@"<field><![CDATA[" + row[0] + @"]]></field>");
+					field.Append(@"<field><![CDATA[" + (row[0] ?? "").Replace("]]>", "]]]]><![CDATA[>") + @"]]></field>");
 					total.Append(@"<total>" + row[1] + @"</total>");
 					System.Data.DataRow[] drA;
 					// Only the first matching row is used; with one row per engine and keyword per
@@ -255,7 +255,7 @@ namespace draribex.Count.Module
 					// The keyword goes in as escaped text, unlike the URL fields, which use CDATA.
 					field.Append(@"<field>" + System.Security.SecurityElement.Escape(this.Unit.keywords) + @"</field>");
 					SEUrl.Append(@"<SEUrl><![CDATA[" + this.Unit.SEUrl + @"]]></SEUrl>");
-					urlFrom.Append(@"<urlFrom><![CDATA[" + this.Unit.urlFrom + @"]]></urlFrom>");
+					urlFrom.Append(@"<urlFrom><![CDATA[" + this.Unit.urlFrom.Replace("]]>", "]]]]><![CDATA[>") + @"]]></urlFrom>");
 					PV.Append(@"<PV>" + this.Unit.PV.ToString() + @"</PV>");
 					per.Append(@"<per>" + ((this.Unit.PV * 100.0) / totalInt).ToString("0.00")  + @"%</per>");
 

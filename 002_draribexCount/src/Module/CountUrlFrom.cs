@@ -105,9 +105,9 @@ namespace draribex.Count.Module
                     else
                     {
                         // CDATA lets ampersands and angle brackets in the address pass through
-                        // without escaping. The text "]]>" inside an address would still end the
-                        // section early.
-                        field.Append("<field><![CDATA[" + this.Unit.UrlFrom + "]]></field>");
+                        // without escaping. Any "]]>" inside an address is split across two
+                        // sections so it cannot end the section early.
+                        field.Append("<field><![CDATA[" + this.Unit.UrlFrom.Replace("]]>", "]]]]><![CDATA[>") + "]]></field>");
                     }                    
                     c_pv.Append("<PV>"+Unit.PV.ToString()+"</PV>");
                     // Shares are guarded against a zero total. With PV 25 of 200 the share is
