@@ -70,8 +70,8 @@ namespace Enterprise.Tests
         public void EachDatabaseTypeWritesTheMarkersInItsOwnForm()
         {
             const string tSQL = "select * from t where d=#@D2024/3/5 00:00:00#@D and a=#@true@# and b=#@false@#";
-            Assert.Equal("select * from t where d='2024/3/5 00:00:00' and a=1 and b=0", MSSQLDBType.getInstance().formatSQL(tSQL));
-            Assert.Equal("select * from t where d=#2024/3/5 00:00:00# and a=true and b=false", AccessDBType.getInstance().formatSQL(tSQL));
+            Assert.Equal("select * from t where d='2024-03-05 00:00:00' and a=1 and b=0", MSSQLDBType.getInstance().formatSQL(tSQL));
+            Assert.Equal("select * from t where d=#2024-03-05 00:00:00# and a=true and b=false", AccessDBType.getInstance().formatSQL(tSQL));
             Assert.Equal("draribex.Public.ClientDB.MSSQLDBType", MSSQLDBType.getInstance().ToString());
             Assert.Equal("draribex.Public.ClientDB.AccessDBType", AccessDBType.getInstance().ToString());
         }

@@ -1,8 +1,13 @@
 namespace draribex.Public.ClientDB
 {
+    using System;
+    using System.Globalization;
+    using System.Text.RegularExpressions;
+
     /// <summary>
     /// 数据库类型：把SQL中的标记换成该数据库的写法
     /// #@D...#@D 为日期，#@true@# / #@false@# 为布尔值
+    /// 日期按当前区域读出，再以 yyyy-MM-dd HH:mm:ss 写给数据库，与服务器的区域无关
     /// </summary>
     public abstract class DBType
     {
@@ -16,7 +21,12 @@ namespace draribex.Public.ClientDB
             {
                 return null;
             }
-            return nSQL.Replace("#@D", DateMark).Replace("#@true@#", TrueValue).Replace("#@false@#", FalseValue);
+            string theSQL = Regex.Replace(nSQL, "#@D(.*?)#@D", delegate(Match nMatch)
+            {
+                DateTime theDate;
+                return DateTime.TryParse(nMatch.Groups[1].Value, out theDate) ? "#@D" + theDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "#@D" : nMatch.Value;
+            });
+            return theSQL.Replace("#@D", DateMark).Replace("#@true@#", TrueValue).Replace("#@false@#", FalseValue);
         }
     }
 
