@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
-    /// <summary>J10 and J32-J36 on an installed site: the user's mail accounts, the super-admin's pages and the IP download page.</summary>
+    /// <summary>On an installed site: the user's mail accounts, the super-admin's pages and the IP download page.</summary>
     [Collection("site")]
     public class AdminSiteTests
     {

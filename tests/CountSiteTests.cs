@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
-    /// <summary>J11-J15, J17 and J31 on an installed site: the visit statistics pages.</summary>
+    /// <summary>On an installed site: the visit statistics pages.</summary>
     [Collection("site")]
     public class CountSiteTests
     {
@@ -304,7 +304,7 @@ namespace Enterprise.Tests
         }
     }
 
-    /// <summary>J16: with the global task countautodeal, the site's timer rolls up the days inside the configured hours.</summary>
+    /// <summary>With the global task countautodeal, the site's timer rolls up the days inside the configured hours.</summary>
     public class CountTimerTests : IClassFixture<CountTimerTests.TimerSite>
     {
         public class TimerSite : InstalledSite

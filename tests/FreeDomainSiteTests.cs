@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
-    /// <summary>J18-J23: the free sub-domain pages, served, on an installed site.</summary>
+    /// <summary>The free sub-domain pages, served, on an installed site.</summary>
     [Collection("site")]
     public class FreeDomainSiteTests
     {

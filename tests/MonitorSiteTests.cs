@@ -74,7 +74,7 @@ namespace Enterprise.Tests
         }
     }
 
-    /// <summary>J24-J30: the internet monitor pages, with the monitor service running on the site's database.</summary>
+    /// <summary>The internet monitor pages, with the monitor service running on the site's database.</summary>
     [Collection("site")]
     public class MonitorSiteTests
     {
@@ -179,7 +179,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void J24TheOverviewListsTheGroupsAndTheLatestAlerts()
+        public void TheOverviewListsTheGroupsAndTheLatestAlerts()
         {
             Browser tBrowser = User("im24");
             int tObject;
@@ -196,7 +196,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void J25OneStepAddsAWorkingWebAddressOnlyOnce()
+        public void OneStepAddsAWorkingWebAddressOnlyOnce()
         {
             Browser tBrowser = User("im25");
             tBrowser.Get(Pages + "OneAddWebUrl.aspx");
@@ -230,7 +230,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void J26AGroupAndItsObjectsAreEditedPausedRunAndDeletedWhileTheServiceRuns()
+        public void AGroupAndItsObjectsAreEditedPausedRunAndDeletedWhileTheServiceRuns()
         {
             using (new MonitorService(theSite))
             {
@@ -306,7 +306,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void J27AlertGroupsRecipientsAndTemplatesAreAddedAndDeleted()
+        public void AlertGroupsRecipientsAndTemplatesAreAddedAndDeleted()
         {
             Browser tBrowser = User("im27");
             int tObject;
@@ -366,7 +366,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void J28TheReportsShowTheMinutesTheTimesTheResultsAndTheAlertsSent()
+        public void TheReportsShowTheMinutesTheTimesTheResultsAndTheAlertsSent()
         {
             Browser tBrowser = User("im28");
             int tGroup = Group(tBrowser, "im28组", "127.0.0.1");
@@ -418,7 +418,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void J29ThePublicPagesHaveTheirTitles()
+        public void ThePublicPagesHaveTheirTitles()
         {
             Browser tBrowser = new Browser(theSite);
             Assert.Contains("网络监控-garvitia", tBrowser.Get("/CMSWeb/InternetMonitor/default.aspx"));
@@ -428,7 +428,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void J30TheSuperAdminSeesEveryUsersGroups()
+        public void TheSuperAdminSeesEveryUsersGroups()
         {
             Browser tUser = User("im30");
             Group(tUser, "im30组", "");
