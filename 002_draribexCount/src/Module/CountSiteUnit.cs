@@ -7,7 +7,7 @@ namespace draribex.Count.Module
     /// <summary>
     /// The row type that CountSite creates through newObject and exposes as Unit.
     /// </summary>
-    public class CountSiteUnit : UnitClass
+    public partial class CountSiteUnit : UnitClass
     {
         public CountSiteUnit()
             : base()

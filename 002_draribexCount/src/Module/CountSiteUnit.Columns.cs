@@ -10,7 +10,7 @@ namespace draribex.Count.Module
     /// 功能：类“CountSiteUnit”的操作类 (draribex_Count_Site)
     /// 创建日期：2005-10-26
     /// </summary>
-    public class CountSiteUnit : UnitClass
+    public partial class CountSiteUnit : UnitClass
     {
         private string thewid="";
         private User theUser;
