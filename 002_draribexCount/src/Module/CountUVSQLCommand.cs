@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using draribex.Public.ClientDB;
 using draribex.Public.PFW;
 
@@ -69,8 +68,8 @@ namespace draribex.Count.Module {
             ReaderControlParameter nct1 = new ReaderControlParameter();
             nct1.DBAgent = DBAgent;
             nct1.SQLText = "SELECT COUNT(*) FROM  "+tableName+ "  where (countDateTime   between #@D" + 
-                nDealDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + " 00:00:00#@D and #@D" +  
-                nDealDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + " " + System.DateTime.Now.ToString("HH:mm:ss", CultureInfo.InvariantCulture) + "#@D) and wid=@wid" ;
+                nDealDate.ToString("d") + " 00:00:00#@D and #@D" +  
+                nDealDate.ToString("d") + " " + System.DateTime.Now.ToLongTimeString() + "#@D) and wid=@wid" ;
             nct1.initCommand();
             nct1.addParameter(nwid,"@wid");
             nct1.loadReader();
