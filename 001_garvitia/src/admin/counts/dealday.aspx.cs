@@ -26,21 +26,23 @@ namespace _garvitia.admin.counts
             }
             else
             {
-                string nPage = draribex.Public.Web.SQLFilter.Filter1Common(Request.QueryString["page"]);
-                Response.Redirect((IsLocalUrl(nPage) ? nPage : "main.aspx") + "?ajax=false");
+                Response.Redirect(getLocalPage() + "?ajax=false");
             }
 
         }
 
         /// <summary>
-        /// 只转向本站的相对地址
+        /// 查询中的page，只转向本站的相对地址，否则转向main.aspx
         /// </summary>
-        private static bool IsLocalUrl(string nUrl)
+        private string getLocalPage()
         {
-            if (string.IsNullOrEmpty(nUrl)) return false;
-            string theUrl = nUrl.Trim().Replace('\\', '/');
-            if (theUrl.StartsWith("//")) return false;
-            return Uri.IsWellFormedUriString(theUrl, UriKind.Relative);
+            string nPage = draribex.Public.Web.SQLFilter.Filter1Common(Request.QueryString["page"]);
+            string theUrl = nPage.Trim().Replace('\\', '/');
+            if (nPage == "" || theUrl.StartsWith("//") || !Uri.IsWellFormedUriString(theUrl, UriKind.Relative))
+            {
+                return "main.aspx";
+            }
+            return nPage;
         }
 
         protected void TimerDay_Tick(object sender, EventArgs e)
@@ -59,8 +61,7 @@ namespace _garvitia.admin.counts
             }
             finally
             {
-                string nPage = draribex.Public.Web.SQLFilter.Filter1Common(Request.QueryString["page"]);
-                Response.Redirect((IsLocalUrl(nPage) ? nPage : "main.aspx") + "?ajax=true");
+                Response.Redirect(getLocalPage() + "?ajax=true");
             }
         }
 
