@@ -63,11 +63,11 @@ namespace draribex.Count.Module
                 myCommandParameterControl.SQLText = updatePart + " where countDate=#@D" + nDealDate.ToString("d")
                     + "#@D and wid=@wid and SEKey=@SEKey and keywords=@keywords";
                 myCommandParameterControl.initCommand();
+                myCommandParameterControl.addParameter(nSEUrl, "@SEUrl");
+                myCommandParameterControl.addParameter(nurlFrom, "@urlFrom");
                 myCommandParameterControl.addParameter(nwid, "@wid");
                 myCommandParameterControl.addParameter(nSEKey, "@SEKey");
                 myCommandParameterControl.addParameter(nKeyword, "@keywords");
-                myCommandParameterControl.addParameter(nurlFrom, "@urlFrom");
-                myCommandParameterControl.addParameter(nSEUrl, "@SEUrl");
                 myCommandParameterControl.ExecuteNonQuery();
                 myCommandParameterControl.Close();
                 myCommandParameterControl = null;
