@@ -647,6 +647,13 @@ namespace Enterprise.Tests
             // Not sent to this account, which takes no single recoveries.
             Assert.Equal("", tFeed(100));
             Assert.Equal("comparesuccess", tFeed(10));
+
+            // Times 1: the first match already pauses.
+            tCompare = new MonitorAlertCompare(NewRule(tPing, tAccount, "AverageTimeout", "double", "0", "50", 1).Unit);
+            tCompare.MonitorGroupUnit = tGroupRow.Unit;
+            tCompare.MonitorObjectUnit = tGroupRow.Unit.MonitorObject.Unit;
+            Assert.Equal("compareoffline", tFeed(10));
+            Assert.Equal("", tFeed(20));
         }
 
         [Fact]

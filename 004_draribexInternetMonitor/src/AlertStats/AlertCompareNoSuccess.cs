@@ -15,8 +15,9 @@ namespace draribex.InternetMonitor.AlertStats
         }
 
         /// <summary>
-        /// On a compare pass, switches to the success state, increments SuccessCount and sends a
-        /// compare-success alert.
+        /// On a compare pass, increments SuccessCount; once it reaches AlertSuccessTimes (1 or 0:
+        /// the first pass) it goes offline with a compare-offline alert, else it switches to the
+        /// success state and sends a compare-success alert.
         /// </summary>
         public bool DealMonitor(MonitorEntityResult nResult)
         {
@@ -25,7 +26,17 @@ namespace draribex.InternetMonitor.AlertStats
                 AlertLog.setDebug(null, "执行匹配状态运行：" + this.ToString() + " " + theMonitorAlertCompare.MonitorObjectUnit.GetRunLog());
 
                 isok = theMonitorAlertCompare.RunCompare(nResult);//比较是否通过
-                if (isok)
+                if (isok && theMonitorAlertCompare.SuccessCount + 1 >= theMonitorAlertCompare.MonitorAlertUnit.AlertSuccessTimes)
+                {//比较通过 已达连续次数 进入离线状态
+                    theMonitorAlertCompare.setAlertCompare(theMonitorAlertCompare.getAlertCompareOffLine());
+                    AlertContextCompareOffLine nAlertContextCompareOffLine = new AlertContextCompareOffLine();
+                    nAlertContextCompareOffLine.SuccessCount = theMonitorAlertCompare.SuccessCount + 1;
+                    nAlertContextCompareOffLine.MonitorEntityResult = nResult;
+                    theMonitorAlertCompare.sendAlert(nAlertContextCompareOffLine);
+                    theMonitorAlertCompare.SuccessCount = 0;
+                    AlertLog.setDebug(null, "匹配成功离线状态：" + theMonitorAlertCompare.MonitorObjectUnit.GetRunLog());
+                }
+                else if (isok)
                 {//比较通过
                     //更新状态 进入成功状态
                     theMonitorAlertCompare.setAlertCompare(theMonitorAlertCompare.getAlertCompareSuccess());
