@@ -36,7 +36,9 @@ namespace _garvitia.admins.counts
             this.GridVC_wid.DataSource =nCountSiteDetail.DataSet ;
             this.GridVC_wid.DataBind();
             
-
+            //关闭数据库资源
+            nCountSiteDetail.close();
+            theDBAgent.close();
         }
 
       
