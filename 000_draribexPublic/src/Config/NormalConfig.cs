@@ -7,7 +7,7 @@ namespace draribex.Public.Config
 
     /// <summary>
     /// 键值配置文件，格式为 &lt;configuration&gt;&lt;appSettings&gt;&lt;add key="" value=""/&gt;...；
-    /// 第一次取值时读入，文件改动后取值时重新读入，refreshConfig即时重新读入，setValue即时写回文件
+    /// 第一次取值时读入，文件改动后取值时重新读入，refreshConfig即时重新读入，setValue即时写回文件(整个换入)
     /// </summary>
     public class NormalConfig
     {
@@ -66,7 +66,10 @@ namespace draribex.Public.Config
                     tSettings.AppendChild(tItem);
                 }
                 tItem.SetAttribute("value", nValue);
-                tDocument.Save(theconfile);
+                // 先写临时文件再换入，另一进程(如监控服务)读到的总是完整的文件
+                string tTemp = theconfile + "." + Guid.NewGuid().ToString("N") + ".tmp";
+                tDocument.Save(tTemp);
+                File.Replace(tTemp, theconfile, null);
                 refreshConfig();
             }
         }
